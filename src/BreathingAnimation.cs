@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class BreathingAnimation : MonoBehaviour {
+    int fc = 0;
+
+    public float scale = 1;
+    public float cycle = 1;
+
+    void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        fc++;
+        float periodInFrames = 60 * cycle;
+        float v = scale + Mathf.Min((float)fc % periodInFrames, periodInFrames - (float)fc % periodInFrames) / periodInFrames;
+        gameObject.GetComponent<RectTransform>().transform.localScale = new Vector3(v,v,v);
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class PanelActivate : MonoBehaviour {
+
+	public Transform root;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	/// <summary>
+	/// Hides every direct child of root tagged Panel, then shows the child with this name if one
+	/// exists.
+	/// </summary>
+	public void ActivatePanel(string name)
+	{
+		int count = root.childCount;
+		for(int i=0; i<count; i++)
+		{
+			var t = root.GetChild(i);
+			GameObject go = t.gameObject;
+			if(go.tag == "Panel"){
+				go.SetActive(false);
+			}
+		}
+
+		// A name that matches no child leaves all panels hidden.
+		if(gameObject.transform.Find(name) != null){
+			(gameObject.transform.Find(name)).gameObject.SetActive(true);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SceneHUDManager : MonoBehaviour {
+	
+	public Text bestScoreText;
+	public Text coinBalanceText;
+
+	public void Update () {
+	}
+
+	
+}
