@@ -150,9 +150,9 @@ public class Level : MonoBehaviour {
 
 	public void ScoreUpdate(int score)
 	{
-		// In endless mode at most one threat is added per call, when the score passes the next
+		// In story mode at most one threat is added per call, when the score passes the next
 		// threshold, which then moves up by threatScorePeriod.
-		if (gameController.gameMode == GameController.mode.ENDLESS) {
+		if (gameController.gameMode == GameController.mode.STORY) {
 			if (threat != null) {
 				if (score > nextThreatScore) {
 					threats.Add (Instantiate (threat));

@@ -1,0 +1,34 @@
+// Stand-in of the Android host (not Android itself): Java classes and objects that only log
+// each call to the Debug log; a call that asks for an object gets another such stand-in.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        public string ClassName { get; }
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            ClassName = className;
+            Log("new", args);
+        }
+        protected void Log(string member, object[] args) =>
+            Debug.Log("Android " + ClassName + "." + member + "(" + string.Join(", ", args ?? Array.Empty<object>()) + ")");
+        static T Result<T>(string className) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default;
+
+        public void Call(string method, params object[] args) => Log(method, args);
+        public T Call<T>(string method, params object[] args) { Log(method, args); return Result<T>(method); }
+        public void CallStatic(string method, params object[] args) => Log(method, args);
+        public T CallStatic<T>(string method, params object[] args) { Log(method, args); return Result<T>(method); }
+        public T Get<T>(string field) { Log(field, null); return Result<T>(field); }
+        public T GetStatic<T>(string field) { Log(field, null); return Result<T>(field); }
+        public void Set<T>(string field, T value) => Log(field, new object[] { value });
+        public void SetStatic<T>(string field, T value) => Log(field, new object[] { value });
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}

@@ -1,0 +1,286 @@
+// Stand-in of the Unity engine's physics (not a physics engine): bodies fall and move by their
+// velocity, rest on static colliders, and colliders meet as world-space boxes, sending Unity's
+// trigger and collision messages; rays and box casts hit the nearest box.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
+        FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+    }
+
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+        public bool detectCollisions { get; set; } = true;
+        public RigidbodyConstraints constraints { get; set; }
+        public CollisionDetectionMode collisionDetectionMode { get; set; }
+        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            float dt = Time.fixedDeltaTime;
+            velocity += mode == ForceMode.Force ? force * dt / mass : mode == ForceMode.Acceleration ? force * dt
+                : mode == ForceMode.Impulse ? force / mass : force;
+        }
+        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
+        public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.fixedDeltaTime / mass; }
+        public void AddTorque(Vector3 torque, ForceMode mode) => AddTorque(torque);
+        public void MovePosition(Vector3 p) => position = p;
+        public void MoveRotation(Quaternion r) => rotation = r;
+        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+        public void WakeUp() { }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; }
+        public PhysicMaterial sharedMaterial { get => material; set => material = value; }
+        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
+        internal virtual Vector3 LocalCenter => Vector3.zero;
+        internal virtual Vector3 LocalSize => Vector3.one;
+        internal bool Active => enabled && !destroyed && gameObject.Live;
+        /// <summary>The world box of the rotated, scaled shape.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Transform t = transform;
+                Vector3 c = t.TransformPoint(LocalCenter);
+                Vector3 h = Vector3.Scale(t.lossyScale, LocalSize) * 0.5f;
+                Quaternion r = t.rotation;
+                Vector3 ax = r * new Vector3(h.x, 0, 0), ay = r * new Vector3(0, h.y, 0), az = r * new Vector3(0, 0, h.z);
+                Vector3 e = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
+                    Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+                return new Bounds(c, e * 2);
+            }
+        }
+        public Vector3 ClosestPoint(Vector3 p) => Vector3.Min(Vector3.Max(p, bounds.min), bounds.max);
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+        internal override Vector3 LocalCenter => center;
+        internal override Vector3 LocalSize => size;
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        internal override Vector3 LocalCenter => center;
+        internal override Vector3 LocalSize => Vector3.one * (radius * 2);
+    }
+
+    public class MeshCollider : Collider
+    {
+        public bool convex { get; set; }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public Collider thisCollider { get; internal set; }
+        public Collider otherCollider { get; internal set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody rigidbody => collider.attachedRigidbody;
+        public Vector3 relativeVelocity { get; internal set; }
+        public ContactPoint[] contacts { get; internal set; }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Transform transform => collider?.transform;
+        public Rigidbody rigidbody => collider?.attachedRigidbody;
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public float distance { get; internal set; }
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+        public static implicit operator int(LayerMask m) => m.value;
+        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+        public static int GetMask(params string[] names) => -1;
+        public static int NameToLayer(string name) => 0;
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        static List<Collider> ActiveColliders() =>
+            Engine.LiveObjects().SelectMany(go => go.GetComponents<Collider>()).Where(c => c.Active).ToList();
+
+        /// <summary>One step: motion, resting on static colliders, then trigger and collision messages.</summary>
+        internal static void Step()
+        {
+            float dt = Time.deltaTime;
+            List<Collider> colliders = ActiveColliders();
+            var statics = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            foreach (Rigidbody body in Engine.LiveObjects().SelectMany(go => go.GetComponents<Rigidbody>()).ToList())
+            {
+                if (body.isKinematic) continue;
+                if (body.useGravity) body.velocity += gravity * dt;
+                var own = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
+                float before = own.Count > 0 ? own.Min(c => c.bounds.min.y) : 0;
+                body.transform.position += body.velocity * dt;
+                if (own.Count == 0) continue;
+                Bounds box = Union(own);
+                foreach (Collider s in statics)
+                {
+                    Bounds g = s.bounds;
+                    bool above = box.max.x > g.min.x && box.min.x < g.max.x && box.max.z > g.min.z && box.min.z < g.max.z;
+                    if (above && box.min.y < g.max.y && before >= g.max.y - 0.05f)
+                    {
+                        body.transform.position += new Vector3(0, g.max.y - box.min.y, 0);
+                        if (body.velocity.y < 0) body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+                        box = Union(own);
+                    }
+                }
+            }
+            Contacts(colliders);
+        }
+
+        static Bounds Union(List<Collider> cs)
+        {
+            Bounds b = cs[0].bounds;
+            foreach (Collider c in cs) { b.Encapsulate(c.bounds.min); b.Encapsulate(c.bounds.max); }
+            return b;
+        }
+
+        static void Contacts(List<Collider> colliders)
+        {
+            var now = new HashSet<(Collider, Collider)>();
+            var enter = new List<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if ((ra == null && rb == null) || ra == rb) continue;
+                    if (!a.bounds.Intersects(b.bounds)) continue;
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b))) enter.Add((a, b));
+                }
+            var exit = touching.Where(p => !now.Contains(p)).ToList();
+            touching.Clear();
+            touching.UnionWith(now);
+            foreach (var (a, b) in enter)
+            {
+                if (a.isTrigger || b.isTrigger) { Tell(a, "OnTriggerEnter", b); Tell(b, "OnTriggerEnter", a); }
+                else { Tell(a, "OnCollisionEnter", Hit(a, b)); Tell(b, "OnCollisionEnter", Hit(b, a)); }
+            }
+            foreach (var (a, b) in exit)
+            {
+                if (a.destroyed || b.destroyed || !(a.isTrigger || b.isTrigger)) continue;
+                Tell(a, "OnTriggerExit", b);
+                Tell(b, "OnTriggerExit", a);
+            }
+        }
+
+        static Collision Hit(Collider self, Collider other)
+        {
+            Bounds s = self.bounds, o = other.bounds;
+            Vector3 point = (Vector3.Max(s.min, o.min) + Vector3.Min(s.max, o.max)) * 0.5f;
+            Vector3 v1 = self.attachedRigidbody?.velocity ?? Vector3.zero, v2 = other.attachedRigidbody?.velocity ?? Vector3.zero;
+            return new Collision
+            {
+                collider = other,
+                relativeVelocity = v2 - v1,
+                contacts = new[] { new ContactPoint { point = point, normal = (s.center - o.center).normalized, thisCollider = self, otherCollider = other } }
+            };
+        }
+
+        /// <summary>Sends to the collider's object and, when another, to its Rigidbody's object.</summary>
+        static void Tell(Collider self, string message, object arg)
+        {
+            if (self.destroyed || !self.gameObject.Live) return;
+            Engine.Send(self.gameObject, message, new[] { arg });
+            Rigidbody body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) Engine.Send(body.gameObject, message, new[] { arg });
+        }
+
+        // ---- queries ----
+        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, float.PositiveInfinity);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = DefaultRaycastLayers) =>
+            BoxCast(origin, Vector3.zero, direction, out hitInfo, Quaternion.identity, maxDistance);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
+
+        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            hitInfo = default;
+            Vector3 dir = direction.normalized;
+            float best = float.PositiveInfinity;
+            foreach (Collider c in ActiveColliders())
+            {
+                Bounds b = c.bounds;
+                b.extents += new Vector3(Math.Abs(halfExtents.x), Math.Abs(halfExtents.y), Math.Abs(halfExtents.z));
+                float? d = Enter(b, center, dir);
+                if (d.HasValue && d.Value <= maxDistance && d.Value < best)
+                {
+                    best = d.Value;
+                    hitInfo = new RaycastHit { collider = c, distance = d.Value, point = center + dir * d.Value, normal = -dir };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        /// <summary>Distance along the ray at which it enters the box (0 when it starts inside), or null.</summary>
+        static float? Enter(Bounds b, Vector3 o, Vector3 d)
+        {
+            if (b.Contains(o)) return null;
+            float tmin = 0, tmax = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1e-8f)
+                {
+                    if (o[i] < b.min[i] || o[i] > b.max[i]) return null;
+                    continue;
+                }
+                float t1 = (b.min[i] - o[i]) / d[i], t2 = (b.max[i] - o[i]) / d[i];
+                tmin = Math.Max(tmin, Math.Min(t1, t2));
+                tmax = Math.Min(tmax, Math.Max(t1, t2));
+                if (tmin > tmax) return null;
+            }
+            return tmin;
+        }
+
+        internal static void Reset() { touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
+
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+    }
+}

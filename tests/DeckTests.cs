@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class DeckTests
+{
+    // M24: every card is drawn once, then the discards are reshuffled into a new round.
+    [Fact]
+    public void DrawsEveryCardOnceThenReshuffles()
+    {
+        var deck = new Deck<int>();
+        for (int i = 0; i < 5; i++) deck.Add(i);
+        var first = new HashSet<int>();
+        for (int i = 0; i < 5; i++) first.Add(deck.Draw());
+        Assert.Equal(5, first.Count);
+        var second = new HashSet<int>();
+        for (int i = 0; i < 5; i++) second.Add(deck.Draw());
+        Assert.Equal(5, second.Count);
+    }
+}
