@@ -9,7 +9,7 @@ using Random = UnityEngine.Random;
 
 public partial class GameScene
 {
-    public const float PlayW = 30, PlayH = 55;
+    public const float PlayW = 34, PlayH = 26;
     public static readonly string[] CarNames = { "CarRed", "Mini", "ChineseScooter", "Shower", "ChineseSuv", "Rover", "Muscle", "Police",
         "Taxi", "Tow", "Pizza", "UteRed", "LimoBlack", "SedanGreen", "SnowPlow", "SedanBlue" };
 
@@ -102,12 +102,12 @@ public partial class GameScene
     {
         Make("Main Camera", null, typeof(CameraShake)).transform.position = new Vector3(0, 100, -60);
         GameObject sun = Make("Sun", null, typeof(Light), typeof(SunCycle));
-        Solid(Make("Road", null), new Vector3(100, 1, 140));
+        Solid(Make("Road", null), new Vector3(2 * PlayW + 40, 1, 2 * PlayH + 30));
         GameObject.Find("Road").transform.position = new Vector3(0, -0.5f, 0);
-        ScoreWall("ScoreWallNorth", new Vector3(0, 1, PlayH + 5), new Vector3(56, 4, 1));
-        ScoreWall("ScoreWallSouth", new Vector3(0, 1, -PlayH - 5), new Vector3(56, 4, 1));
-        ScoreWall("ScoreWallEast", new Vector3(PlayW + 5, 1, 0), new Vector3(1, 4, 100));
-        ScoreWall("ScoreWallWest", new Vector3(-PlayW - 5, 1, 0), new Vector3(1, 4, 100));
+        ScoreWall("ScoreWallNorth", new Vector3(0, 1, PlayH + 5), new Vector3(2 * PlayW - 4, 4, 1));
+        ScoreWall("ScoreWallSouth", new Vector3(0, 1, -PlayH - 5), new Vector3(2 * PlayW - 4, 4, 1));
+        ScoreWall("ScoreWallEast", new Vector3(PlayW + 5, 1, 0), new Vector3(1, 4, 2 * PlayH - 10));
+        ScoreWall("ScoreWallWest", new Vector3(-PlayW - 5, 1, 0), new Vector3(1, 4, 2 * PlayH - 10));
 
         Make("SimplePersistent", null, typeof(SimplePersistent));
         Make("TranslateTable", null, typeof(TranslateTable));

@@ -58,7 +58,8 @@ public static class Program
     {
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
         {
-            if (!text.enabled || (shown.TryGetValue(text, out string last) && last == text.text)) continue;
+            string last;
+            if (!text.enabled || (shown.TryGetValue(text, out last) ? last == text.text : text.text == "")) continue;
             shown[text] = text.text;
             Console.WriteLine(text.name + ": " + text.text.Replace("\n", " "));
         }

@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>The host's moves for the tests: the example's scene, frames, taps and button presses.</summary>
+static class Play
+{
+    public static GameScene Scene;
+    public static GameController Game => Scene.Game;
+
+    /// <summary>Builds the example's scene from fresh progress and runs its first frames (Start).</summary>
+    public static GameScene Start(Action<GameScene> beforeLoad = null)
+    {
+        foreach (string file in new[] { "persistent.dat", "totalCounter.dat", "achievements.dat" })
+            System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, file));
+        MonetizationManager.iRewardedAds = new UnityEngine.Advertisements.RewardedAds();
+        Scene = GameScene.Build();
+        beforeLoad?.Invoke(Scene);
+        Engine.Run(0.1f);
+        return Scene;
+    }
+
+    /// <summary>Starts the scene and presses Play, so the first car is on its way.</summary>
+    public static GameScene Started(Action<GameScene> beforeLoad = null)
+    {
+        Start(beforeLoad);
+        Click("PlayButton");
+        Engine.Run(0.2f);
+        return Scene;
+    }
+
+    public static void Click(string name)
+    {
+        if (!Scene.Click(name)) throw new InvalidOperationException("no active button " + name);
+    }
+
+    /// <summary>A tap as the host sends it (a key released), then one frame.</summary>
+    public static void Tap()
+    {
+        Input.SendKeyUp();
+        Engine.Frame();
+    }
+
+    public static void Run(float seconds) => Engine.Run(seconds);
+
+    /// <summary>Runs frames until the condition holds; false after the given seconds.</summary>
+    public static bool Until(Func<bool> condition, float seconds = 10)
+    {
+        for (int i = 0; i < seconds * 60; i++)
+        {
+            if (condition()) return true;
+            Engine.Frame();
+        }
+        return condition();
+    }
+
+    public static GameObject Find(string name) => GameObject.Find(name);
+
+    /// <summary>The cars now on the field (active, with their controller).</summary>
+    public static CarController[] Cars() => UnityEngine.Object.FindObjectsOfType<CarController>();
+
+    public static CarController CurrentCar() => Cars().OrderByDescending(c => c.GetInstanceID()).First();
+}
