@@ -332,11 +332,12 @@ public partial class GameScene
 
     static GameObject LoveThreat()
     {
-        GameObject love = Threat("Love", typeof(AudioSource));
-        Trigger(love, 0);
-        Love script = love.AddComponent<Love>();
-        script.hearts = Child("Hearts", love, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        script.prefab = Engine.Prefab("Heart");
+        GameObject love = Threat("Love");
+        GameObject heart = Child("Heart", love, typeof(AudioSource));
+        Trigger(heart, 0);
+        Love script = heart.AddComponent<Love>();
+        script.hearts = Child("Hearts", heart, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        script.prefab = Engine.Prefab("HeartPop");
         return love;
     }
 

@@ -311,7 +311,7 @@ public class GameController : MonoBehaviour
 
             GameObject exampleCar = bucket[0];
             car rentedCar;
-            if (SimplePersistent.theSimplePersistent.name2car.TryGetValue(exampleCar.name, out rentedCar))
+            if (SimplePersistent.theSimplePersistent.name2car.TryGetValue(exampleCar.name.Split('-')[0], out rentedCar))
             {
                 // Only expired rentals fall through to the removal below. Owned, still-rented and
                 // unknown cars keep their bucket.

@@ -39,9 +39,14 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours()) if (!b.awoken) Wake(b);
         }
 
-        /// <summary>Empties the scene, the assets and the clock, as when a new game process starts.</summary>
+        /// <summary>Unloads the scene (its objects count as destroyed), the assets and the clock, as when a new game process starts.</summary>
         public static void Clear()
         {
+            foreach (GameObject go in AllObjects())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             roots.Clear();
             loading = false;
             coroutines.Clear();
@@ -378,6 +383,7 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out Object c) ? c : o;
+            if (value is UnityEngine.Events.UnityEvent e) return e.Clone(v => Remap(v, map));
             if (value is Array a)
             {
                 var copy = (Array)a.Clone();

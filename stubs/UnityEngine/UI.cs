@@ -16,6 +16,15 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+
+        /// <summary>Instantiate's copy: a listener bound to an object of the cloned tree calls its clone, as Unity remaps a prefab's persistent calls.</summary>
+        internal UnityEvent Clone(Func<object, object> remap)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            foreach (UnityAction a in listeners)
+                copy.listeners.Add(a.Target is Object o && remap(o) != (object)o ? (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), remap(o), a.Method) : a);
+            return copy;
+        }
     }
 
     public class UnityEvent<T0>
