@@ -165,6 +165,20 @@ public class GameTests
         Assert.False(cup.activeSelf);
     }
 
+    // A car running into the coin power-up collects it: coins, a coin event, and the coin jumps away.
+    [Fact]
+    public void ACarCollectsTheCoin()
+    {
+        Play.Started(TutorialsDone);
+        GameObject coin = GameObject.Find("PowerUps").transform.Find("powerUpCoins").gameObject;
+        coin.SetActive(true);
+        coin.transform.position = Play.CurrentCar().transform.position + new Vector3(8, 0, 0);
+        Assert.True(Play.Until(() => SimplePersistent.theSimplePersistent.coinBalance == 1, 1));
+        Assert.Equal(1, coin.GetComponent<ItemDollar>().CollectedValue);
+        Assert.Equal("COINS\n1", Game.coinsText.text);
+        Assert.True(coin.transform.position.y > 20);
+    }
+
     // G7
     [Fact]
     public void PauseFreezesPlayAndResumeGoesOn()
