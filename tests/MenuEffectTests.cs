@@ -1,0 +1,235 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuEffectTests
+{
+    static GameController Game => Play.Game;
+    static string Data(string file) => Path.Combine(Application.persistentDataPath, file);
+
+    static void TutorialsDone(GameScene scene)
+    {
+        for (int i = 1; i <= 4; i++) SimplePersistent.theSimplePersistent.doneTutos["LaunchCar" + i] = "done";
+    }
+
+    static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
+
+    static string Logged(Action action)
+    {
+        var log = new StringWriter();
+        TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        return log.ToString();
+    }
+
+    // M17: the first car's tap hint freezes time until the next launch; power-up hints show once.
+    [Fact]
+    public void TutorialHintsFreezeTimeUntilTheTap()
+    {
+        Play.Started();
+        Assert.True(Play.Until(() => Time.timeScale == 0, 4));
+        Assert.NotNull(GameObject.Find("Hand"));
+        Assert.Equal("TAP TO CROSS", Game.GetComponent<Tutorial>().tutoText.GetComponent<Text>().text);
+        Play.Tap();
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(GameObject.Find("Hand"));
+
+        Tutorial tutorial = Game.GetComponent<Tutorial>();
+        GameObject coins = GameObject.Find("PowerUps").transform.Find("powerUpCoins").gameObject;
+        tutorial.GameActivatePowerUp(coins);
+        Assert.Equal("COLLECT COINS", tutorial.tutoText.GetComponent<Text>().text);
+        Assert.True(SimplePersistent.theSimplePersistent.doneTutos.Contains("Coins"));
+        tutorial.Stop();
+        tutorial.GameActivatePowerUp(coins);
+        Assert.False(tutorial.tutoText.activeSelf);
+    }
+
+    // M17: a done hint is not shown again.
+    [Fact]
+    public void DoneTutorialHintsStayDone()
+    {
+        Play.Started(TutorialsDone);
+        Play.Run(2);
+        Assert.True(Play.CurrentCar().transform.position.x > 0);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(GameObject.Find("Hand"));
+    }
+
+    // M18
+    [Fact]
+    public void ShareSendsTheScoreAndScreenshotToAndroid()
+    {
+        File.Delete(Data("CrashyCarsScreenShot.png"));
+        Play.Start();
+        SimplePersistent.theSimplePersistent.levels[0].bestScore = 37;
+        string log = Logged(() =>
+        {
+            Play.Click("ShareButton");
+            Play.Run(0.2f);
+        });
+        Assert.True(File.Exists(Data("CrashyCarsScreenShot.png")));
+        Assert.Contains("Android android.content.Intent.putExtra(, 37!! points on Crashy Cars! Can you beat me?)", log);
+        Assert.Contains("Android android.net.Uri.parse(file://" + Data("CrashyCarsScreenShot.png") + ")", log);
+        Assert.Contains("Android currentActivity.startActivity(", log);
+
+        Game.score = 5;
+        log = Logged(() =>
+        {
+            Play.Click("ShareButton");
+            Play.Run(0.2f);
+        });
+        Assert.Contains("5!! points on Crashy Cars! Can you beat me?", log);
+    }
+
+    // M19
+    [Fact]
+    public void SplashScreenshotIsSavedOnceAfterFourSeconds()
+    {
+        File.Delete(Data("BackgroundSplashFull.png"));
+        Play.Started(TutorialsDone);
+        Play.Run(3.5f);
+        Assert.False(File.Exists(Data("BackgroundSplashFull.png")));
+        Play.Run(0.5f);
+        Assert.True(File.Exists(Data("BackgroundSplashFull.png")));
+        File.Delete(Data("BackgroundSplashFull.png"));
+        Play.Run(1);
+        Assert.False(File.Exists(Data("BackgroundSplashFull.png")));
+    }
+
+    // M20
+    [Fact]
+    public void GifRecordsFromRestartAndIsSavedAfterTheCrash()
+    {
+        File.Delete(Data("LastGif.gif"));
+        Moments.Recorder recorder = null;
+        Play.Started(s =>
+        {
+            TutorialsDone(s);
+            recorder = s.Game.recorder = GameObject.Find("Main Camera").AddComponent<Moments.Recorder>();
+        });
+        Assert.Equal(Moments.RecorderState.Recording, recorder.State);
+        for (int i = 0; i < 20 && !Game.IsGameOver; i++)
+        {
+            Play.Tap();
+            Play.Run(1.5f);
+        }
+        Assert.True(Game.IsGameOver);
+        Assert.True(Play.Until(() => File.Exists(Data("LastGif.gif"))));
+        Assert.Equal(Moments.RecorderState.Paused, recorder.State);
+    }
+
+    // M21
+    [Fact]
+    public void MenuClicksAreLogged()
+    {
+        Play.Start();
+        string log = Logged(() => Play.Click("LevelsButton"));
+        Assert.Contains("Flurry event UiClickLevelsButton", log);
+        Assert.Contains("Flurry UiClickLevelsButton => Recorded", log);
+    }
+
+    static GameObject Ui<T>() where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name, typeof(RectTransform));
+        go.AddComponent<T>();
+        return go;
+    }
+
+    // M22: UI motion.
+    [Fact]
+    public void UiElementsMove()
+    {
+        Play.Started(TutorialsDone);
+        GameOverAnimation panel = Ui<GameOverAnimation>().GetComponent<GameOverAnimation>();
+        panel.Hide();
+        panel.Show();
+        Assert.Equal(-4, panel.GetComponent<RectTransform>().pivot.y);
+        GameObject breathing = Ui<BreathingAnimation>(), throbbing = Ui<ThrobbingAnimation>();
+        GameObject car = new GameObject("Car");
+        car.transform.position = new Vector3(3, 0, 4);
+        Game.inGameCanvas.GetComponent<InGameUI>().AddPointsScored(1, car);
+        GameObject score = GameObject.Find("ScoreText(Clone)");
+        Play.Run(0.5f);
+        Assert.Equal(1.5f, breathing.transform.localScale.x, 2);
+        Near(new Vector3(3, 30, 4), score.transform.position);
+        Play.Run(0.25f);
+        Assert.Equal(1, throbbing.transform.localScale.x, 2);
+        Assert.Equal("60fps", GameObject.Find("FpsText").GetComponent<Text>().text);
+        Play.Run(1);
+        Assert.True(score == null);
+        Assert.True(panel.GetComponent<RectTransform>().pivot.y >= 0.4f);
+        panel.Hide();
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    // M22: effects on objects.
+    [Fact]
+    public void EffectsMoveAndExpire()
+    {
+        Play.Started(TutorialsDone);
+        Transform camera = Game.cameraShake.transform;
+        Vector3 still = camera.position;
+        Game.cameraShake.Shake();
+        Assert.True(Play.Until(() => camera.position != still, 0.2f));
+        Play.Run(0.5f);
+        Vector3 rest = camera.position;
+        Play.Run(0.2f);
+        Assert.Equal(rest, camera.position);
+
+        GameObject puff = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Trails/Puff"));
+        GameObject parent = new GameObject("Spinner", typeof(Spin), typeof(MeshRenderer), typeof(Halo3d));
+        parent.transform.position = new Vector3(5, 3, 5);
+        GameObject top = new GameObject("Top", typeof(FixedTop)), shadow = new GameObject("Shadow", typeof(GroundShadow));
+        top.transform.SetParent(parent.transform);
+        shadow.transform.SetParent(parent.transform);
+        top.GetComponent<FixedTop>().position = new Vector3(0, 2, 0);
+        Play.Run(0.9f);
+        Assert.Equal(90, parent.transform.eulerAngles.y, 0);
+        Near(new Vector3(5, 5, 5), top.transform.position);
+        Near(new Vector3(5, 0.2f, 5), shadow.transform.position);
+        Assert.Equal(90, shadow.transform.eulerAngles.x, 0);
+        Material halo = parent.GetComponent<MeshRenderer>().material;
+        Assert.NotEqual(Color.red, halo.color);
+        Assert.True(halo.mainTextureOffset.y > 0.05f);
+        parent.transform.position = new Vector3(5, -3, 5);
+        Play.Run(0.9f);
+        Near(new Vector3(5, -3, 5), shadow.transform.position);
+        Assert.True(puff == null);
+    }
+
+    // M25
+    [Fact]
+    public void CubeSpawnerDropsCubesThatTheKillerDestroys()
+    {
+        Play.Started(TutorialsDone);
+        GameObject cube = Engine.Prefab("Cube");
+        cube.AddComponent<Rigidbody>();
+        cube.AddComponent<BoxCollider>();
+        GameObject spawner = new GameObject("Spawner");
+        spawner.transform.position = new Vector3(200, 10, 0);
+        spawner.AddComponent<CubeSpawner>().CubePrefab = cube.transform;
+        GameObject killer = new GameObject("Killer", typeof(CubeKiller));
+        killer.transform.position = new Vector3(200, 0, 0);
+        BoxCollider box = killer.AddComponent<BoxCollider>();
+        box.size = new Vector3(4, 2, 4);
+        box.isTrigger = true;
+
+        Play.Run(0.45f);
+        Assert.Null(GameObject.Find("Cube(Clone)"));
+        Play.Run(0.1f);
+        GameObject first = GameObject.Find("Cube(Clone)");
+        Assert.True((first.transform.position - new Vector3(200, 10, 0)).magnitude < 0.5f);
+        Assert.True(Play.Until(() => first == null, 2));
+        Assert.NotNull(GameObject.Find("Cube(Clone)"));
+    }
+}
