@@ -396,6 +396,12 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            if (value is IDictionary dict && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                var copy = (IDictionary)Activator.CreateInstance(value.GetType());
+                foreach (DictionaryEntry entry in dict) copy.Add(entry.Key, Remap(entry.Value, map));
+                return copy;
+            }
             return value;
         }
 

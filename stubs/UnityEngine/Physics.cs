@@ -66,7 +66,8 @@ namespace UnityEngine
                 Transform t = transform;
                 Vector3 c = t.TransformPoint(LocalCenter);
                 Vector3 h = Vector3.Scale(t.lossyScale, LocalSize) * 0.5f;
-                Quaternion r = t.rotation;
+                // A sphere is the same whichever way it turns: its box does not grow with the rotation.
+                Quaternion r = this is SphereCollider ? Quaternion.identity : t.rotation;
                 Vector3 ax = r * new Vector3(h.x, 0, 0), ay = r * new Vector3(0, h.y, 0), az = r * new Vector3(0, 0, h.z);
                 Vector3 e = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
                     Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
