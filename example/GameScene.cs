@@ -332,12 +332,14 @@ public partial class GameScene
 
     static GameObject LoveThreat()
     {
-        GameObject love = Threat("Love");
+        GameObject love = Threat("Love", typeof(AudioSource));
+        Trigger(love, 2);
         GameObject heart = Child("Heart", love, typeof(AudioSource));
         Trigger(heart, 0);
         Love script = heart.AddComponent<Love>();
         script.hearts = Child("Hearts", heart, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
         script.prefab = Engine.Prefab("HeartPop");
+        love.AddComponent<LoveSwitch>().trigger = script;
         return love;
     }
 
@@ -358,7 +360,7 @@ public partial class GameScene
         FallingCross script = cross.AddComponent<FallingCross>();
         script.puff = Puff;
         script.aim = Child("Aim", cross);
-        script.zone = new Rect(-20, -45, 40, 90);
+        script.zone = new Rect(-PlayW + 10, -PlayH, 2 * PlayW - 20, 2 * PlayH);
         GameObject sparks = Child("SparksZone", cross);
         Trigger(sparks, 2);
         FallingCrossSparks burn = sparks.AddComponent<FallingCrossSparks>();

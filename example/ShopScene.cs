@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public partial class GameScene
 {
-    const string ShareText = "points on Crashy Cars! Can you beat me?";
+    const string ShareText = "points! Can you beat me?";
 
     void Shops()
     {

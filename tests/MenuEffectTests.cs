@@ -78,7 +78,7 @@ public class MenuEffectTests
             Play.Run(0.2f);
         });
         Assert.True(File.Exists(Data("CrashyCarsScreenShot.png")));
-        Assert.Contains("Android android.content.Intent.putExtra(, 37!! points on Crashy Cars! Can you beat me?)", log);
+        Assert.Contains("Android android.content.Intent.putExtra(, 37!! points! Can you beat me?)", log);
         Assert.Contains("Android android.net.Uri.parse(file://" + Data("CrashyCarsScreenShot.png") + ")", log);
         Assert.Contains("Android currentActivity.startActivity(", log);
 
@@ -88,7 +88,7 @@ public class MenuEffectTests
             Play.Click("ShareButton");
             Play.Run(0.2f);
         });
-        Assert.Contains("5!! points on Crashy Cars! Can you beat me?", log);
+        Assert.Contains("5!! points! Can you beat me?", log);
     }
 
     // M19
