@@ -69,6 +69,10 @@ public class GameTests
         Play.Tap();
         Assert.Contains("warn", Game.warn.Triggers);
         Assert.Equal(0, second.GetComponent<Rigidbody>().velocity.x, 1);
+        Play.Run(0.5f);
+        Input.SendTouch(Vector2.zero);
+        Play.Run(0.1f);
+        Assert.True(second.GetComponent<Rigidbody>().velocity.x > 20);
     }
 
     // G4

@@ -254,7 +254,7 @@ public class ThreatTests
         (ground.Tile, ground.asphalt, ground.crossingVertical, ground.crossingHorizontal, ground.building) = (tile, m[0], m[1], m[2], m[3]);
         Play.Run(1);
         Assert.Equal(162, ground.transform.childCount);
-        Transform corner = ground.transform.Cast<Transform>().Single(t => t.position == new Vector3(40, 0, 85));
+        Transform corner = Enumerable.Range(0, ground.transform.childCount).Select(ground.transform.GetChild).Single(t => t.position == new Vector3(40, 0, 85));
         Assert.Same(m[3], corner.Find("Side2").GetComponent<MeshRenderer>().material);
         Assert.False(corner.Find("Side1").gameObject.activeSelf);
         Assert.Equal(270, corner.eulerAngles.x, 1);

@@ -260,20 +260,10 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner && (routine == null || c.stack.Contains(routine))))
-                co.done = true;
-        }
-
-        internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time, float repeat)
+        internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time)
         {
             yield return new WaitForSeconds(time);
-            do
-            {
-                Send(owner, method);
-                if (repeat >= 0) yield return new WaitForSeconds(repeat);
-            } while (repeat >= 0);
+            Send(owner, method);
         }
 
         static void RunCoroutines()
@@ -282,7 +272,6 @@ namespace UnityEngine
             {
                 if (co.done || co.owner.destroyed) continue;
                 if (co.waitFor is float until && Time.time < until) continue;
-                if (co.waitFor is double realUntil && Time.realtimeSinceStartup < realUntil) continue;
                 if (co.waitFor is Coroutine inner && !inner.done) continue;
                 Step(co);
             }
@@ -299,7 +288,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (y is WaitForSeconds w) co.waitFor = Time.time + w.seconds;
-                else if (y is WaitForSecondsRealtime r) co.waitFor = (double)(Time.realtimeSinceStartup + r.seconds);
                 else if (y is Coroutine c) co.waitFor = c;
                 return;
             }
@@ -316,6 +304,7 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+            foreach (ParticleSystem ps in map.Values.OfType<ParticleSystem>()) ps.OwnShape();
             Transform t = copy.transform;
             if (parent != null) t.SetParent(parent, worldStays && position == null);
             if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
@@ -364,7 +353,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Copies what Unity serializes: every field of engine components, public and
-        /// [SerializeField] fields of scripts; references into the cloned tree point at the clones.
+        /// fields of scripts; references into the cloned tree point at the clones.
         /// </summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
@@ -373,7 +362,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (script && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (script && !f.IsPublic) continue;
                     if (f.IsInitOnly && script) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }

@@ -35,18 +35,12 @@ namespace UnityEngine
         {
             if (Alive(obj)) Engine.Destroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (Alive(obj)) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { }
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => Engine.Clone(original, parent, worldPositionStays, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Engine.Clone(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, true, position, rotation);
 
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -135,8 +129,6 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string method, object value = null) => Engine.Send(this, method, value == null ? Array.Empty<object>() : new[] { value });
-
         public static GameObject Find(string name)
         {
             string[] path = name.Trim('/').Split('/');
@@ -155,9 +147,7 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => Engine.LiveObjects().FirstOrDefault(go => go.tag == tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.LiveObjects().Where(go => go.tag == tag).ToArray();
+        public static GameObject FindWithTag(string tag) => Engine.LiveObjects().FirstOrDefault(go => go.tag == tag);
     }
 
     public class Component : Object
@@ -178,7 +168,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null) => owner.SendMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -214,57 +203,18 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
-    }
-
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Engine.Send(this, method, Array.Empty<object>()));
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-        public void Invoke(string method, float time) => StartCoroutine(Engine.InvokeLater(this, method, time, -1));
-        public void InvokeRepeating(string method, float time, float repeatRate) => StartCoroutine(Engine.InvokeLater(this, method, time, repeatRate));
-        public void CancelInvoke() => Engine.StopCoroutines(this, null);
+        public void Invoke(string method, float time) => StartCoroutine(Engine.InvokeLater(this, method, time));
         public static void print(object message) => Debug.Log(message);
     }
-
-    /// <summary>Marks a private field that Instantiate copies, as Unity serializes it.</summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public RangeAttribute(float min, float max) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip) { }
     }
 }

@@ -7,16 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16,
         FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
     }
-
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 
     public class Rigidbody : Component
     {
@@ -27,25 +23,7 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public bool detectCollisions { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            float dt = Time.fixedDeltaTime;
-            velocity += mode == ForceMode.Force ? force * dt / mass : mode == ForceMode.Acceleration ? force * dt
-                : mode == ForceMode.Impulse ? force / mass : force;
-        }
-        public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.fixedDeltaTime / mass; }
-        public void AddTorque(Vector3 torque, ForceMode mode) => AddTorque(torque);
-        public void MovePosition(Vector3 p) => position = p;
-        public void MoveRotation(Quaternion r) => rotation = r;
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public class Collider : Component
@@ -53,7 +31,6 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public PhysicMaterial material { get; set; }
-        public PhysicMaterial sharedMaterial { get => material; set => material = value; }
         public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
         internal virtual Vector3 LocalCenter => Vector3.zero;
         internal virtual Vector3 LocalSize => Vector3.one;
@@ -74,7 +51,6 @@ namespace UnityEngine
                 return new Bounds(c, e * 2);
             }
         }
-        public Vector3 ClosestPoint(Vector3 p) => Vector3.Min(Vector3.Max(p, bounds.min), bounds.max);
     }
 
     public class BoxCollider : Collider
@@ -93,15 +69,8 @@ namespace UnityEngine
         internal override Vector3 LocalSize => Vector3.one * (radius * 2);
     }
 
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-    }
-
     public struct ContactPoint
     {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public Collider thisCollider { get; internal set; }
         public Collider otherCollider { get; internal set; }
     }
@@ -109,10 +78,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
 
@@ -120,24 +85,11 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
-    }
-
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int GetMask(params string[] names) => -1;
-        public static int NameToLayer(string name) => 0;
     }
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
@@ -211,18 +163,11 @@ namespace UnityEngine
             }
         }
 
-        static Collision Hit(Collider self, Collider other)
+        static Collision Hit(Collider self, Collider other) => new Collision
         {
-            Bounds s = self.bounds, o = other.bounds;
-            Vector3 point = (Vector3.Max(s.min, o.min) + Vector3.Min(s.max, o.max)) * 0.5f;
-            Vector3 v1 = self.attachedRigidbody?.velocity ?? Vector3.zero, v2 = other.attachedRigidbody?.velocity ?? Vector3.zero;
-            return new Collision
-            {
-                collider = other,
-                relativeVelocity = v2 - v1,
-                contacts = new[] { new ContactPoint { point = point, normal = (s.center - o.center).normalized, thisCollider = self, otherCollider = other } }
-            };
-        }
+            collider = other,
+            contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } }
+        };
 
         /// <summary>Sends to the collider's object and, when another, to its Rigidbody's object.</summary>
         static void Tell(Collider self, string message, object arg)
@@ -234,14 +179,10 @@ namespace UnityEngine
         }
 
         // ---- queries ----
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Raycast(origin, direction, out _, float.PositiveInfinity);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = DefaultRaycastLayers) =>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) =>
             BoxCast(origin, Vector3.zero, direction, out hitInfo, Quaternion.identity, maxDistance);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
 
-        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static bool BoxCast(Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation, float maxDistance)
         {
             hitInfo = default;
             Vector3 dir = direction.normalized;
@@ -254,7 +195,7 @@ namespace UnityEngine
                 if (d.HasValue && d.Value <= maxDistance && d.Value < best)
                 {
                     best = d.Value;
-                    hitInfo = new RaycastHit { collider = c, distance = d.Value, point = center + dir * d.Value, normal = -dir };
+                    hitInfo = new RaycastHit { collider = c, distance = d.Value };
                 }
             }
             return hitInfo.collider != null;
@@ -282,6 +223,5 @@ namespace UnityEngine
 
         internal static void Reset() { touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
 
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
     }
 }

@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
 
         /// <summary>Instantiate's copy: a listener bound to an object of the cloned tree calls its clone, as Unity remaps a prefab's persistent calls.</summary>
@@ -31,8 +29,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
     }
 }
@@ -42,42 +38,23 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public Material material { get; set; }
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text { get; set; } = "";
         public int fontSize { get; set; } = 14;
-        public TextAnchor alignment { get; set; }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
-        public float fillAmount { get; set; } = 1f;
-        public Type type { get; set; }
-        public bool preserveAspect { get; set; }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
     }
 
     public class Selectable : Behaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
     }
 
     public class Button : Selectable
@@ -91,8 +68,6 @@ namespace UnityEngine.UI
         public class ToggleEvent : UnityEvent<bool> { }
         bool on;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
-        public ToggleGroup group { get; set; }
         public bool isOn
         {
             get => on;
@@ -100,37 +75,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : Behaviour
-    {
-        public bool allowSwitchOff { get; set; }
-    }
-
-    public class Slider : Selectable
-    {
-        public class SliderEvent : UnityEvent<float> { }
-        float v;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float value { get => v; set { v = value; onValueChanged.Invoke(value); } }
-    }
-
     public class ScrollRect : Behaviour
     {
         public RectTransform content { get; set; }
-        public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; } = 1f;
-        public Vector2 normalizedPosition { get; set; }
     }
-
-    public class LayoutElement : Behaviour
-    {
-        public float preferredWidth { get; set; }
-        public float preferredHeight { get; set; }
-    }
-
-    public class CanvasScaler : Behaviour { }
-    public class GraphicRaycaster : Behaviour { }
 }
