@@ -175,9 +175,12 @@ public partial class CarBehaviourTests
 
     // C6: a car ahead: the car jumps over it with a puff.
     [Fact]
-    public void ExtraJumpHopsOverACar()
+    public void ExtraJumpHopsOverACar() => HopsOverACar(p => p.AddComponent<ExtraJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));
+
+    /// <summary>A car ahead makes the rushed car jump with a puff, and it does not crash.</summary>
+    static void HopsOverACar(Action<GameObject> carries)
     {
-        CarController car = Rushed(p => p.AddComponent<ExtraJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));
+        CarController car = Rushed(carries);
         Parked(car, 12);
         Assert.True(Play.Until(() => car.GetState() == CarController.STATE_JUMP, 0.5f));
         Assert.True(V(car).y > 0);

@@ -182,16 +182,7 @@ public partial class CarBehaviourTests
 
     // C22: a car ahead (ray): the car jumps with a puff.
     [Fact]
-    public void AiSimpleJumpHopsOverACar()
-    {
-        CarController car = Rushed(p => p.AddComponent<AiSimpleJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));
-        Parked(car, 12);
-        Assert.True(Play.Until(() => car.GetState() == CarController.STATE_JUMP, 0.5f));
-        Assert.True(V(car).y > 0);
-        Assert.True(GameObject.Find("JumpPuff(Clone)").GetComponent<ParticleSystem>().isPlaying);
-        Play.Run(0.5f);
-        Assert.False(Play.Game.IsGameOver);
-    }
+    public void AiSimpleJumpHopsOverACar() => HopsOverACar(p => p.AddComponent<AiSimpleJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));
 
     // C23: a rushing car entering the radius is slowed to a tenth, and gets its rush speed back on leaving.
     [Fact]

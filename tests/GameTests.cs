@@ -200,24 +200,6 @@ public class GameTests
         Assert.True(car.transform.position.x > at.x + 10);
     }
 
-    class ReadyAds : IRewardedAds
-    {
-        public bool IsRewardedAdReady() => true;
-        public bool IsNonRewardedAdReady() => true;
-        public void ShowRewardedAd(int adReward) { }
-        public void ShowRewardedAd(int adReward, RewardedAddEnded ended) => ended(true);
-        public void ShowNonRewardedAd() { }
-        public bool IsRewardedAdReviveReady() => true;
-        public void ShowRewardedAdRevive(int adReward) { }
-        public void ShowRewardedAdRevive(int adReward, RewardedAddEnded ended) => ended(true);
-        public bool IsRewardedAdCarRentReady() => true;
-        public void ShowRewardedAdCarRent(int adReward) { }
-        public void ShowRewardedAdCarRent(int adReward, RewardedAddEnded ended) => ended(true);
-        public bool IsRewardedAdLevelRentReady() => true;
-        public void ShowRewardedAdLevelRent(int adReward) { }
-        public void ShowRewardedAdLevelRent(int adReward, RewardedAddEnded ended) => ended(true);
-    }
-
     // G8: the ad network's stand-in never has an ad, so there is no revive.
     [Fact]
     public void ReviveIsRefusedWithoutAnAd()

@@ -61,3 +61,22 @@ static class Play
 
     public static CarController CurrentCar() => Cars().OrderByDescending(c => c.GetInstanceID()).First();
 }
+
+/// <summary>The only test-made ad network: an ad is always ready and always watched to the end.</summary>
+class ReadyAds : IRewardedAds
+{
+    public bool IsRewardedAdReady() => true;
+    public bool IsNonRewardedAdReady() => true;
+    public bool IsRewardedAdReviveReady() => true;
+    public bool IsRewardedAdCarRentReady() => true;
+    public bool IsRewardedAdLevelRentReady() => true;
+    public void ShowRewardedAd(int adReward) { }
+    public void ShowNonRewardedAd() { }
+    public void ShowRewardedAdRevive(int adReward) { }
+    public void ShowRewardedAdCarRent(int adReward) { }
+    public void ShowRewardedAdLevelRent(int adReward) { }
+    public void ShowRewardedAd(int adReward, RewardedAddEnded ended) => ended(true);
+    public void ShowRewardedAdRevive(int adReward, RewardedAddEnded ended) => ended(true);
+    public void ShowRewardedAdCarRent(int adReward, RewardedAddEnded ended) => ended(true);
+    public void ShowRewardedAdLevelRent(int adReward, RewardedAddEnded ended) => ended(true);
+}
