@@ -300,8 +300,7 @@ public class GameController : MonoBehaviour
     private void CheckRentedCars()
     {
         // Drops empty buckets, and drops buckets whose car is rented and whose rent has expired,
-        // destroying the clones in them. After this, bucket indices no longer match
-        // carName2bucketIndex.
+        // destroying the clones in them. carName2bucketIndex then follows the buckets left.
         sleepingCarBuckets.RemoveAll(delegate (List<GameObject> bucket)
         {
             if (bucket.Count == 0)
@@ -336,6 +335,8 @@ public class GameController : MonoBehaviour
 
             return true;
         });
+        carName2bucketIndex.Clear();
+        for (int i = 0; i < sleepingCarBuckets.Count; i++) carName2bucketIndex.Add(sleepingCarBuckets[i][0].name, i);
     }
     private void CheckRentedLevel()
     {

@@ -258,8 +258,17 @@ public class GameTests
             car mini = progress.name2car["Mini"];
             mini.owned = mini.activated = mini.renting = true;
             progress.carSequenceAdd("Mini");
+            TutorialsDone(scene);
         });
         Assert.Equal("CarRed-1", Play.CurrentCar().name);
+        // The cars left in the pool still go back to it, the last one included.
+        for (int i = 2; i <= 8; i++)
+        {
+            Play.Run(0.5f);
+            Play.Tap();
+            Assert.True(Play.Until(() => Play.CurrentCar().name == "CarRed-" + i, 3));
+        }
+        Assert.True(Play.Until(() => Play.Cars().Length == 0, 5));
         Play.Started(scene =>
         {
             SimplePersistent progress = SimplePersistent.theSimplePersistent;
