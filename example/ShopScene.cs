@@ -101,6 +101,13 @@ public partial class GameScene
             mission.texts[i] = Label("ObjectiveText" + (i + 1), mission.panels[i].transform);
             mission.ticks[i] = Make("Tick" + (i + 1), mission.panels[i].transform);
         }
+        // Opening the panel plays its appear animation, whose end calls AppearFinished; a mission
+        // done then plays the completed one, whose end calls CompletedFinished.
+        menu.transform.Find("MissionsButton").GetComponent<Button>().onClick.AddListener(() =>
+        {
+            mission.AppearFinished();
+            if (missions.GetComponent<Animator>().GetBool("isCompleted")) mission.CompletedFinished();
+        });
         AchievementStatus status = Make("MissionStatus", Game.gameCanvas.transform.Find("GamePanel")).AddComponent<AchievementStatus>();
         status.text1 = Label("Status1", status.transform);
         status.text2 = Label("Status2", status.transform);

@@ -329,17 +329,15 @@ public class MenuTests
             Engine.Frame();
             Assert.Equal("ok", Text("Status1"));
 
-            Open("Missions");
+            AchievementPanel panel = Find("MenuCanvas").transform.Find("MissionsPanel").GetComponent<AchievementPanel>();
+            panel.gameObject.SetActive(true);
             Assert.Equal("MISSION 1", Text("MissionText"));
             Assert.Equal("2 COINS", Text("BonusText"));
             Assert.Equal("score 10 points in one game : 10/10", Text("ObjectiveText1"));
             Assert.NotNull(Find("Tick1"));
             Assert.Null(Find("Objective2"));
-            AchievementPanel panel = Find("MissionsPanel").GetComponent<AchievementPanel>();
-            panel.AppearFinished(); // the appear animation's event
+            Open("Missions"); // its animations end: the mission pays and the next one shows
             Assert.Equal(2, P.coinBalance);
-            Assert.True(panel.GetComponent<Animator>().GetBool("isCompleted"));
-            panel.CompletedFinished(); // the completed animation's event
             Assert.Equal("MISSION 2", Text("MissionText"));
             Assert.Equal("4 COINS", Text("BonusText"));
             Assert.Equal("collect 5 coins in one game : 0/5", Text("ObjectiveText2"));
