@@ -28,7 +28,15 @@ public static class Program
                     Input.SendKeyUp();
                     break;
                 case "click":
-                    if (!scene.Click(words.Length > 1 ? words[1] : "")) Console.WriteLine("no button " + (words.Length > 1 ? words[1] : ""));
+                    string name = words.Length > 1 ? words[1] : "";
+                    try
+                    {
+                        if (!scene.Click(name)) Console.WriteLine("no button " + name);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogError(e); // as Unity logs a handler's exception and goes on
+                    }
                     break;
                 case "wait":
                     Play(float.Parse(words.Length > 1 ? words[1] : "1", System.Globalization.CultureInfo.InvariantCulture));

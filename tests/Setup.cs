@@ -9,11 +9,12 @@ using Xunit;
 
 static class Setup
 {
-    /// <summary>Progress goes to a fresh temporary folder, never to the player's own.</summary>
+    /// <summary>Progress goes to a fresh temporary folder, never to the player's own; a script's exception fails the test.</summary>
     [ModuleInitializer]
     internal static void FreshDataFolder()
     {
         string dir = Path.Combine(Path.GetTempPath(), "car-crossing-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable(Application.DataPathVariable, dir);
+        Engine.StopOnException = true;
     }
 }

@@ -123,6 +123,12 @@ namespace UnityEngine
             return m;
         }
 
+        /// <summary>
+        /// Like Unity, an exception in a script's message is logged and the frame goes on; a host
+        /// that wants to stop on it (the tests) sets this.
+        /// </summary>
+        public static bool StopOnException;
+
         /// <summary>Calls a message by name on one behaviour, private ones too, as Unity does.</summary>
         internal static object Send(Component c, string name, params object[] args)
         {
@@ -133,6 +139,11 @@ namespace UnityEngine
             try
             {
                 return m.Invoke(c, used);
+            }
+            catch (TargetInvocationException e) when (!StopOnException)
+            {
+                Debug.LogError(e.InnerException);
+                return null;
             }
             catch (TargetInvocationException e)
             {
