@@ -64,17 +64,15 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        /// <summary>One frame: Start, physics, Update, coroutines, LateUpdate, OnGUI, then destroys.</summary>
+        /// <summary>One frame: Start, physics, Update, coroutines, OnGUI, then destroys.</summary>
         public static void Frame()
         {
             Time.Advance();
             foreach (MonoBehaviour b in Behaviours())
                 if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
-            foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled) Send(b, "FixedUpdate");
             Physics.Step();
             foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled && b.started) Send(b, "Update");
             RunCoroutines();
-            foreach (MonoBehaviour b in Behaviours()) if (b.isActiveAndEnabled && b.started) Send(b, "LateUpdate");
             if (Input.pendingEvent != null)
             {
                 Event.current = Input.pendingEvent;
@@ -282,43 +280,31 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.done || co.owner.destroyed) continue;
-                if (co.waitFor is float until && Time.time < until) continue;
-                if (co.waitFor is Coroutine inner && !inner.done) continue;
+                if (co.until is float until && Time.time < until) continue;
                 Step(co);
             }
             coroutines.RemoveAll(co => co.done || co.owner.destroyed);
         }
 
+        /// <summary>Runs a coroutine to its next yield: a WaitForSeconds (scaled time) or the next frame.</summary>
         static void Step(Coroutine co)
         {
-            co.waitFor = null;
-            while (co.stack.Count > 0)
-            {
-                IEnumerator top = co.stack.Peek();
-                if (!top.MoveNext()) { co.stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (y is WaitForSeconds w) co.waitFor = Time.time + w.seconds;
-                else if (y is Coroutine c) co.waitFor = c;
-                return;
-            }
-            co.done = true;
+            co.until = null;
+            if (!co.routine.MoveNext()) co.done = true;
+            else if (co.routine.Current is WaitForSeconds w) co.until = Time.time + w.seconds;
         }
 
         // ---- instantiate ----
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null) return CloneAsset(original);
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
             foreach (ParticleSystem ps in map.Values.OfType<ParticleSystem>()) ps.OwnShape();
-            Transform t = copy.transform;
-            if (parent != null) t.SetParent(parent, worldStays && position == null);
-            if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
+            if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
             if (copy.Live)
             {
                 var tree = new List<GameObject>();
@@ -403,16 +389,6 @@ namespace UnityEngine
                 return copy;
             }
             return value;
-        }
-
-        static Object CloneAsset(Object original)
-        {
-            var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            for (Type t = original.GetType(); t != null && t != typeof(object); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (f.Name != "id") f.SetValue(copy, f.GetValue(original));
-            copy.name = original.name + "(Clone)";
-            return copy;
         }
     }
 }
