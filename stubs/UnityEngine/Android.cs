@@ -20,10 +20,7 @@ namespace UnityEngine
         public T Call<T>(string method, params object[] args) { Log(method, args); return Result<T>(method); }
         public void CallStatic(string method, params object[] args) => Log(method, args);
         public T CallStatic<T>(string method, params object[] args) { Log(method, args); return Result<T>(method); }
-        public T Get<T>(string field) { Log(field, null); return Result<T>(field); }
         public T GetStatic<T>(string field) { Log(field, null); return Result<T>(field); }
-        public void Set<T>(string field, T value) => Log(field, new object[] { value });
-        public void SetStatic<T>(string field, T value) => Log(field, new object[] { value });
         public void Dispose() { }
     }
 

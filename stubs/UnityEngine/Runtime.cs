@@ -167,7 +167,7 @@ namespace UnityEngine
         public Material(Material source) { name = source.name; color = source.color; }
         public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
+        public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
     }
 
     public class AudioClip : Object
