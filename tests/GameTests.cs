@@ -21,11 +21,6 @@ public class GameTests
         Assert.True(Game.IsGameOver);
     }
 
-    static void TutorialsDone(GameScene scene)
-    {
-        for (int i = 1; i <= 4; i++) SimplePersistent.theSimplePersistent.doneTutos["LaunchCar" + i] = "done";
-    }
-
     // G1
     [Fact]
     public void StartUpLoadsDefaultsAndShowsTheLastLevel()
@@ -58,7 +53,7 @@ public class GameTests
     [Fact]
     public void TapRushesTheCarAndLaunchesTheNextOneOrIsRefusedNearTheStart()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Play.Run(0.5f);
         CarController first = Play.CurrentCar();
         Play.Tap();
@@ -79,7 +74,7 @@ public class GameTests
     [Fact]
     public void ACarPassingAScoreWallScores()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Play.Run(0.5f);
         Play.Tap();
         Assert.True(Play.Until(() => Game.score == 1, 4));
@@ -94,7 +89,7 @@ public class GameTests
     [Fact]
     public void BestBadgeShowsOnlyAboveTwenty()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         GameObject car = Play.CurrentCar().gameObject;
         Game.AddScore(20, car);
         Assert.Null(GameObject.Find("BestBadge"));
@@ -107,22 +102,15 @@ public class GameTests
     [Fact]
     public void CarsMeetingEndTheRun()
     {
-        var log = new StringWriter();
-        TextWriter stderr = Console.Error;
-        Console.SetError(log);
-        try
+        string log = Play.Logged(() =>
         {
             Play.Started();
             TapUntilCrash();
-        }
-        finally
-        {
-            Console.SetError(stderr);
-        }
+        });
         Play.Run(0.1f);
         Assert.True(GameObject.Find("Crash") != null);
         Assert.True(GameObject.Find("GameOverPanel") != null || GameObject.Find("TipsPanel") != null);
-        Assert.Contains("GameOverController", log.ToString());
+        Assert.Contains("GameOverController", log);
         Assert.Equal(Game.score.ToString(), Text("FinalScoreText"));
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "persistent.dat")));
         Assert.Equal(Game.score, SimplePersistent.theSimplePersistent.levels[0].bestScore);
@@ -132,7 +120,7 @@ public class GameTests
     [Fact]
     public void TimeSlowsDownAfterACrash()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Game.GameOver(Vector3.zero);
         Play.Run(3);
         Assert.InRange(Time.timeScale, 0.04f, 0.051f);
@@ -142,7 +130,7 @@ public class GameTests
     [Fact]
     public void BossesLaunchInTheirWindowThenTheCupAppears()
     {
-        Play.Started(scene => { TutorialsDone(scene); SimplePersistent.theSimplePersistent.lastLevelPlayed = "LevelFog"; });
+        Play.Started(scene => { Play.TutorialsDone(scene); SimplePersistent.theSimplePersistent.lastLevelPlayed = "LevelFog"; });
         Play.Run(0.5f);
         Game.score = 20;
         Play.Tap();
@@ -160,7 +148,7 @@ public class GameTests
     [Fact]
     public void TheBossCupPaysItsValue()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         GameObject cup = GameObject.Find("PowerUps").transform.Find("powerUpBossCup").gameObject;
         cup.SetActive(true);
         cup.GetComponent<ItemBossCup>().Value = 6;
@@ -173,7 +161,7 @@ public class GameTests
     [Fact]
     public void ACarCollectsTheCoin()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         GameObject coin = GameObject.Find("PowerUps").transform.Find("powerUpCoins").gameObject;
         coin.SetActive(true);
         coin.transform.position = Play.CurrentCar().transform.position + new Vector3(8, 0, 0);
@@ -187,7 +175,7 @@ public class GameTests
     [Fact]
     public void PauseFreezesPlayAndResumeGoesOn()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Play.Click("PauseButton");
         CarController car = Play.CurrentCar();
         Vector3 at = car.transform.position;
@@ -236,7 +224,7 @@ public class GameTests
     [Fact]
     public void RemixDrawsTheNextLevelWhenNoCarIsLeft()
     {
-        Play.Started(scene => { TutorialsDone(scene); scene.Game.gameMode = GameController.mode.REMIX; scene.Game.carsPerLevel = 1; });
+        Play.Started(scene => { Play.TutorialsDone(scene); scene.Game.gameMode = GameController.mode.REMIX; scene.Game.carsPerLevel = 1; });
         Assert.Equal("1 CARS TO CROSS", Game.carsLeftText.text);
         Play.Run(0.5f);
         Play.Tap();
@@ -258,7 +246,7 @@ public class GameTests
             car mini = progress.name2car["Mini"];
             mini.owned = mini.activated = mini.renting = true;
             progress.carSequenceAdd("Mini");
-            TutorialsDone(scene);
+            Play.TutorialsDone(scene);
         });
         Assert.Equal("CarRed-1", Play.CurrentCar().name);
         // The cars left in the pool still go back to it, the last one included.
@@ -283,7 +271,7 @@ public class GameTests
     [Fact]
     public void CarsLeavingTheGroundOrTakenAreRecycled()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         CarController car = Play.CurrentCar();
         Assert.True(Play.Until(() => !car.gameObject.activeSelf, 5));
         Assert.True(car.transform.position.y < -1);
@@ -317,7 +305,7 @@ public class GameTests
     {
         Play.Started(scene =>
         {
-            TutorialsDone(scene);
+            Play.TutorialsDone(scene);
             GameObject.Find("Levels").transform.Find("LevelFog").GetComponent<Level>().sunIntensity = 0.3f;
         });
         Game.SetLevel("LevelFog");
@@ -341,7 +329,7 @@ public class GameTests
     [Fact]
     public void CarEventsSkidAndLand()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Play.Run(0.5f);
         Play.Tap();
         CarController car = Play.Cars().Single(c => c.GetState() == CarController.STATE_OK);

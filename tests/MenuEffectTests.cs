@@ -9,28 +9,7 @@ public class MenuEffectTests
     static GameController Game => Play.Game;
     static string Data(string file) => Path.Combine(Application.persistentDataPath, file);
 
-    static void TutorialsDone(GameScene scene)
-    {
-        for (int i = 1; i <= 4; i++) SimplePersistent.theSimplePersistent.doneTutos["LaunchCar" + i] = "done";
-    }
-
     static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
-
-    static string Logged(Action action)
-    {
-        var log = new StringWriter();
-        TextWriter stderr = Console.Error;
-        Console.SetError(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetError(stderr);
-        }
-        return log.ToString();
-    }
 
     // M17: the first car's tap hint freezes time until the next launch; power-up hints show once.
     [Fact]
@@ -58,7 +37,7 @@ public class MenuEffectTests
     [Fact]
     public void DoneTutorialHintsStayDone()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Play.Run(2);
         Assert.True(Play.CurrentCar().transform.position.x > 0);
         Assert.Equal(1, Time.timeScale);
@@ -72,7 +51,7 @@ public class MenuEffectTests
         File.Delete(Data("CrashyCarsScreenShot.png"));
         Play.Start();
         SimplePersistent.theSimplePersistent.levels[0].bestScore = 37;
-        string log = Logged(() =>
+        string log = Play.Logged(() =>
         {
             Play.Click("ShareButton");
             Play.Run(0.2f);
@@ -83,7 +62,7 @@ public class MenuEffectTests
         Assert.Contains("Android currentActivity.startActivity(", log);
 
         Game.score = 5;
-        log = Logged(() =>
+        log = Play.Logged(() =>
         {
             Play.Click("ShareButton");
             Play.Run(0.2f);
@@ -96,7 +75,7 @@ public class MenuEffectTests
     public void SplashScreenshotIsSavedOnceAfterFourSeconds()
     {
         File.Delete(Data("BackgroundSplashFull.png"));
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Play.Run(3.5f);
         Assert.False(File.Exists(Data("BackgroundSplashFull.png")));
         Play.Run(0.5f);
@@ -114,7 +93,7 @@ public class MenuEffectTests
         Moments.Recorder recorder = null;
         Play.Started(s =>
         {
-            TutorialsDone(s);
+            Play.TutorialsDone(s);
             recorder = s.Game.recorder = GameObject.Find("Main Camera").AddComponent<Moments.Recorder>();
         });
         Assert.Equal(Moments.RecorderState.Recording, recorder.State);
@@ -133,7 +112,7 @@ public class MenuEffectTests
     public void MenuClicksAreLogged()
     {
         Play.Start();
-        string log = Logged(() => Play.Click("LevelsButton"));
+        string log = Play.Logged(() => Play.Click("LevelsButton"));
         Assert.Contains("Flurry event UiClickLevelsButton", log);
         Assert.Contains("Flurry UiClickLevelsButton => Recorded", log);
     }
@@ -149,7 +128,7 @@ public class MenuEffectTests
     [Fact]
     public void UiElementsMove()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         GameOverAnimation panel = Ui<GameOverAnimation>().GetComponent<GameOverAnimation>();
         panel.Hide();
         panel.Show();
@@ -176,7 +155,7 @@ public class MenuEffectTests
     [Fact]
     public void EffectsMoveAndExpire()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         Transform camera = Game.cameraShake.transform;
         Vector3 still = camera.position;
         Game.cameraShake.Shake();
@@ -211,7 +190,7 @@ public class MenuEffectTests
     [Fact]
     public void CubeSpawnerDropsCubesThatTheKillerDestroys()
     {
-        Play.Started(TutorialsDone);
+        Play.Started(Play.TutorialsDone);
         GameObject cube = Engine.Prefab("Cube");
         cube.AddComponent<Rigidbody>();
         cube.AddComponent<BoxCollider>();

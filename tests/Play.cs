@@ -56,6 +56,29 @@ static class Play
 
     public static GameObject Find(string name) => GameObject.Find(name);
 
+    /// <summary>Marks the four tap hints done, as for a returning player: the tutorial then never freezes time.</summary>
+    public static void TutorialsDone(GameScene scene)
+    {
+        for (int i = 1; i <= 4; i++) SimplePersistent.theSimplePersistent.doneTutos["LaunchCar" + i] = "done";
+    }
+
+    /// <summary>What the action writes to the Debug log (standard error).</summary>
+    public static string Logged(Action action)
+    {
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = Console.Error;
+        Console.SetError(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(stderr);
+        }
+        return log.ToString();
+    }
+
     /// <summary>The cars now on the field (active, with their controller).</summary>
     public static CarController[] Cars() => UnityEngine.Object.FindObjectsOfType<CarController>();
 

@@ -43,7 +43,7 @@ public class ProgressTests
         progress.carSequenceAdd("Mini");
         progress.carSequenceAdd("Mini");
         Assert.Equal(9, progress.carSequence.Count);
-        Assert.Equal(1, progress.carSequence.FindAll(c => c == "Mini").Count);
+        Assert.Single(progress.carSequence, c => c == "Mini");
         progress.carSequenceRemove("Mini");
         Assert.Equal(9, progress.carSequence.Count);
         Assert.DoesNotContain("Mini", progress.carSequence);

@@ -8,7 +8,7 @@ public class ThreatTests
 {
     /// <summary>A returning player's game after Play: the tap hints, which freeze time, are done.</summary>
     static void Started() =>
-        Play.Started(_ => { for (int i = 1; i <= 4; i++) SimplePersistent.theSimplePersistent.doneTutos["LaunchCar" + i] = "done"; });
+        Play.Started(Play.TutorialsDone);
 
     /// <summary>The threat prefab that the example gives a level.</summary>
     static GameObject Threat(string level) => GameObject.Find("Levels").transform.Find(level).GetComponent<Level>().threat;
