@@ -189,16 +189,23 @@ public partial class CarBehaviourTests
         Assert.False(Play.Game.IsGameOver);
     }
 
-    // C7: a rushing car near the love car bends toward it at the same speed; hearts show.
-    [Fact]
-    public void ExtraLoveBendsALoverTowardTheCar()
+    /// <summary>A rushing car near the car carrying love bends its way toward it.</summary>
+    static (CarController, CarController) BendsALover(Action<GameObject> equip)
     {
-        var (love, lover) = Pair(p => Part<ExtraLove>(p, "Love").prefab = Asset("Hearts", typeof(ParticleSystem)));
+        var (love, lover) = Pair(equip);
         Vector3 rush = lover.GetRushVector();
         Play.Run(0.5f);
         Assert.True(Vector3.Angle(rush, V(lover)) > 5);
         Assert.True(Vector3.Dot(V(lover) - rush, love.transform.position - lover.transform.position) > 0);
-        Assert.Equal(rush.magnitude, Speed(lover), 1);
+        return (love, lover);
+    }
+
+    // C7: a rushing car near the love car bends toward it at the same speed; hearts show.
+    [Fact]
+    public void ExtraLoveBendsALoverTowardTheCar()
+    {
+        var (love, lover) = BendsALover(p => Part<ExtraLove>(p, "Love").prefab = Asset("Hearts", typeof(ParticleSystem)));
+        Assert.Equal(lover.GetRushVector().magnitude, Speed(lover), 1);
         Assert.True(love.transform.Find("Love/Hearts(Clone)").gameObject.activeSelf);
     }
 

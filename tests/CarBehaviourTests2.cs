@@ -145,14 +145,7 @@ public partial class CarBehaviourTests
 
     // C19: a rushing car near the love car bends toward it at the same speed.
     [Fact]
-    public void AiLoveBendsALoverTowardTheCar()
-    {
-        var (love, lover) = Pair(p => Part<AiLove>(p, "Love").prefab = Asset("Hearts", typeof(ParticleSystem)));
-        Vector3 rush = lover.GetRushVector();
-        Play.Run(0.5f);
-        Assert.True(Vector3.Angle(rush, V(lover)) > 5);
-        Assert.True(Vector3.Dot(V(lover) - rush, love.transform.position - lover.transform.position) > 0);
-    }
+    public void AiLoveBendsALoverTowardTheCar() => BendsALover(p => Part<AiLove>(p, "Love").prefab = Asset("Hearts", typeof(ParticleSystem)));
 
     // C20: a car ahead (box cast): the car noses up with sparks and brakes.
     [Fact]
