@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -44,7 +43,6 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).Cast<T>().ToArray();
     }
 
@@ -95,7 +93,6 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
-            if (c is Transform) return c;
             Engine.Added(c);
             return c;
         }
@@ -103,20 +100,19 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        /// <summary>The components of this object and its active children, as Unity finds them by default.</summary>
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
-            Collect(this, includeInactive, found);
+            Collect(this, found);
             return found.ToArray();
         }
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+        static void Collect<T>(GameObject go, List<T> found)
         {
-            if (!includeInactive && !go.activeSelf) return;
+            if (!go.activeSelf) return;
             found.AddRange(go.GetComponents<T>());
-            foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, found);
+            foreach (Transform child in go.transform.children) Collect(child.gameObject, found);
         }
         public T GetComponentInParent<T>()
         {
@@ -162,9 +158,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
     }
 

@@ -34,14 +34,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
     public enum SystemLanguage
@@ -163,21 +158,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; }
         public Color color { get; set; } = Color.white;
         public Vector2 mainTextureOffset { get; set; }
         public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
     }
 
-    public class AudioClip : Object
-    {
-        public float length { get; set; } = 1f;
-    }
+    public class AudioClip : Object { }
 
-    public class PhysicMaterial : Object
-    {
-    }
+    public class PhysicMaterial : Object { }
 
     // ---- components that keep values ----
     public class Renderer : Component
@@ -217,28 +205,19 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly List<string> triggers = new List<string>();
-        public float speed { get; set; } = 1f;
         /// <summary>The triggers set so far, in order, as a host can read them.</summary>
         public IReadOnlyList<string> Triggers => triggers;
         public void SetTrigger(string name) { triggers.Add(name); parameters[name] = true; }
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void Play(string state) => parameters["state"] = state;
-        public void Play(string state, int layer) => Play(state);
-        public void Play(string state, int layer, float normalizedTime) => Play(state);
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
         public bool isPlaying { get; private set; }
-        public float time { get; set; }
-        public void Play() { isPlaying = true; time = 0; }
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
     }
