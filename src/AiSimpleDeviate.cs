@@ -41,14 +41,11 @@ public class AiSimpleDeviate : MonoBehaviour {
 				Vector3 turnStarboard = body.velocity;
 				Vector3 turnLarboard = body.velocity;
 
-				// Starboard turns by +deviate degrees, and larboard is then computed from the
-				// already-turned velocity, which cancels the turn. It is tested against the other
-				// car's velocity.
+				// Starboard turns by +deviate degrees and larboard by -deviate degrees, both from the
+				// velocity before turning. Larboard is tested against the other car's velocity.
 				turnStarboard = Quaternion.Euler(0, deviate, 0) * body.velocity;
-				body.velocity = turnStarboard;
 
 				turnLarboard = Quaternion.Euler(0, -deviate, 0) * body.velocity;
-				body.velocity = turnLarboard;
 
 				Vector3 mostSimilarToOtherOne = turnLarboard;
 				// The turn is chosen by the sign of its dot product with the blocking car's

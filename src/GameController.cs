@@ -336,7 +336,10 @@ public class GameController : MonoBehaviour
             return true;
         });
         carName2bucketIndex.Clear();
-        for (int i = 0; i < sleepingCarBuckets.Count; i++) carName2bucketIndex.Add(sleepingCarBuckets[i][0].name, i);
+        for (int i = 0; i < sleepingCarBuckets.Count; i++)
+        {
+            carName2bucketIndex.Add(sleepingCarBuckets[i][0].name, i);
+        }
     }
     private void CheckRentedLevel()
     {
@@ -548,8 +551,8 @@ public class GameController : MonoBehaviour
         arrow.transform.Find("Dots").gameObject.SetActive(true);
         arrow.transform.Find("MovingArrow1").gameObject.SetActive(true);
 
-        CheckRentedCars();
         CheckRentedLevel();
+        CheckRentedCars();
         bucketIndex = 0;
         // bucketIndex restarts at zero and the first car is already chosen. This needs at least
         // one non-empty bucket after the rental check above.

@@ -65,6 +65,8 @@ public class SimplePersistent : MonoBehaviour
         if (previousCar != null)
         {
             newCar.owned = previousCar.owned;
+            newCar.renting = previousCar.renting;
+            newCar.rentEndDate = previousCar.rentEndDate;
             newCar.activated = previousCar.activated;
         }
         // unactivate if not owned
@@ -86,6 +88,8 @@ public class SimplePersistent : MonoBehaviour
         if (previousLevel != null)
         {
             newLevel.owned = previousLevel.owned;
+            newLevel.renting = previousLevel.renting;
+            newLevel.rentEndDate = previousLevel.rentEndDate;
             newLevel.bestScore = previousLevel.bestScore;
             newLevel.activated = previousLevel.activated;
         }

@@ -127,6 +127,7 @@ public class Tutorial : MonoBehaviour {
 
     public void Stop()
     {
+        currentCar = null;
         tutoText.SetActive(false);
         hand.SetActive(false);
         tutorialPanel.SetActive(false);

@@ -173,6 +173,16 @@ public partial class CarBehaviourTests
         Assert.Equal(car.GetRushVector().magnitude, Speed(car), 1);
     }
 
+    // C21: a car coming head-on is turned away from too.
+    [Fact]
+    public void AiSimpleDeviateTurnsAwayFromAHeadOnCar()
+    {
+        CarController car = Rushed(p => p.AddComponent<AiSimpleDeviate>().deviate = 5);
+        Parked(car, 14).GetComponent<Rigidbody>().velocity = -car.GetRushVector();
+        Assert.True(Play.Until(() => Vector3.Angle(car.GetRushVector(), V(car)) > 0, 0.5f));
+        Assert.Equal(5, Vector3.Angle(car.GetRushVector(), V(car)), 1);
+    }
+
     // C22: a car ahead (ray): the car jumps with a puff.
     [Fact]
     public void AiSimpleJumpHopsOverACar() => HopsOverACar(p => p.AddComponent<AiSimpleJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));

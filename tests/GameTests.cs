@@ -114,14 +114,7 @@ public class GameTests
         Assert.Equal(Game.score.ToString(), Text("FinalScoreText"));
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "persistent.dat")));
         Assert.Equal(Game.score, SimplePersistent.theSimplePersistent.levels[0].bestScore);
-    }
-
-    // G5: with no tutorial freezing it, time slows down to 0.05 after the crash.
-    [Fact]
-    public void TimeSlowsDownAfterACrash()
-    {
-        Play.Started(Play.TutorialsDone);
-        Game.GameOver(Vector3.zero);
+        // Time slows down to 0.05, also when the crash comes among the tutorial's first four cars.
         Play.Run(3);
         Assert.InRange(Time.timeScale, 0.04f, 0.051f);
     }
@@ -236,7 +229,7 @@ public class GameTests
         Assert.Single(GameObject.Find("Levels").GetComponentsInChildren<Level>(), l => l.gameObject.activeSelf);
     }
 
-    // G10
+    // G10: an expired rented car leaves the pool, also when an expired rented level falls back at the same Reset.
     [Fact]
     public void ExpiredRentalsLeaveThePoolOnReset()
     {
@@ -246,8 +239,12 @@ public class GameTests
             car mini = progress.name2car["Mini"];
             mini.owned = mini.activated = mini.renting = true;
             progress.carSequenceAdd("Mini");
+            level fog = progress.name2level["LevelFog"];
+            fog.owned = fog.renting = true;
+            progress.lastLevelPlayed = "LevelFog";
             Play.TutorialsDone(scene);
         });
+        Assert.StartsWith("Intro", Game.bestText.text);
         Assert.Equal("CarRed-1", Play.CurrentCar().name);
         // The cars left in the pool still go back to it, the last one included.
         for (int i = 2; i <= 8; i++)
@@ -257,14 +254,6 @@ public class GameTests
             Assert.True(Play.Until(() => Play.CurrentCar().name == "CarRed-" + i, 3));
         }
         Assert.True(Play.Until(() => Play.Cars().Length == 0, 5));
-        Play.Started(scene =>
-        {
-            SimplePersistent progress = SimplePersistent.theSimplePersistent;
-            level fog = progress.name2level["LevelFog"];
-            fog.owned = fog.renting = true;
-            progress.lastLevelPlayed = "LevelFog";
-        });
-        Assert.StartsWith("Intro", Game.bestText.text);
     }
 
     // G11

@@ -113,7 +113,7 @@ public class MenuTests
         Assert.DoesNotContain("Mini", P.carSequence);
     }
 
-    // M4: with an ad the car is rented, counts down, and locks again at the end.
+    // M4: with an ad the car is rented, counts down, and locks again at the end, also once stored and started again.
     [Fact]
     public void RentedCarCountsDownThenLocksAgain()
     {
@@ -131,6 +131,12 @@ public class MenuTests
         P.cars[1].rentEndDate = DateTime.Now.AddSeconds(7.5);
         Engine.Frame();
         Assert.Equal("07", Text(CarCard(1) + "/Rent/Text"));
+        P.Store();
+        Play.Scene = GameScene.Build();
+        Play.Run(0.1f);
+        Open("Cars");
+        Assert.True(P.cars[1].renting);
+        Assert.Equal("Mini", P.carSequence[0]);
         P.cars[1].rentEndDate = DateTime.Now.AddSeconds(-1);
         Engine.Frame();
         Assert.False(P.cars[1].renting || P.cars[1].activated);
