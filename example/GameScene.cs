@@ -18,13 +18,13 @@ public partial class GameScene
     public GameObject Puff;
 
     /// <summary>Builds the whole scene as one load: Awake and OnEnable run once every object is there.</summary>
-    public static GameScene Build()
+    public static GameScene Build(GameController.mode gameMode = GameController.mode.STORY)
     {
         Engine.Clear();
         Engine.BeginScene();
         var scene = new GameScene();
         scene.Prefabs();
-        scene.World();
+        scene.World(gameMode);
         scene.Shops();
         Engine.EndScene();
         return scene;
@@ -98,9 +98,9 @@ public partial class GameScene
         sphere.isTrigger = true;
     }
 
-    void World()
+    void World(GameController.mode gameMode)
     {
-        Make("Main Camera", null, typeof(CameraShake)).transform.position = new Vector3(0, 100, -60);
+        Make("Main Camera", null, typeof(CameraShake), typeof(Moments.Recorder)).transform.position = new Vector3(0, 100, -60);
         GameObject sun = Make("Sun", null, typeof(Light), typeof(SunCycle));
         Solid(Make("Road", null), new Vector3(2 * PlayW + 40, 1, 2 * PlayH + 30));
         GameObject.Find("Road").transform.position = new Vector3(0, -0.5f, 0);
@@ -119,7 +119,9 @@ public partial class GameScene
         Game.playW = PlayW;
         Game.playH = PlayH;
         Game.bossInterval = 20;
+        Game.gameMode = gameMode;
         Game.cameraShake = GameObject.Find("Main Camera").GetComponent<CameraShake>();
+        Game.recorder = GameObject.Find("Main Camera").GetComponent<Moments.Recorder>();
         Game.carDanger = Engine.Prefab("Danger");
         Game.scorePrefab = Engine.Prefab("ScorePop");
         Game.startPrefab = Engine.Prefab("StartSound");
@@ -253,9 +255,9 @@ public partial class GameScene
         Level("LevelAlarm", levels, typeof(Level), SpeakerThreat());
         Level("LevelSkyfall", levels, typeof(Level), FallingCrossThreat());
         Level("LevelFog", levels, typeof(LevelFog), FogThreat());
-        Level("LevelSnow", levels, typeof(Level), IceThreat());
+        Level("LevelSnow", levels, typeof(Level), GroundThreat("Ice", typeof(Ice)));
         Level("LevelWind", levels, typeof(Level), WindThreat());
-        Level("LevelRain", levels, typeof(Level), MudThreat());
+        Level("LevelRain", levels, typeof(Level), GroundThreat("Mud", typeof(Mud)));
         Level("LevelNight", levels, typeof(Level), null).sunIntensity = 0.3f;
         Level("LevelTeleport", levels, typeof(LevelTeleport), TeleportThreat());
     }
@@ -300,24 +302,15 @@ public partial class GameScene
         return fog;
     }
 
-    GameObject IceThreat()
+    /// <summary>A patch on the road (Ice, Mud) with its particles and death puff.</summary>
+    GameObject GroundThreat(string name, Type type)
     {
-        GameObject ice = Threat("Ice", typeof(AudioSource));
-        Trigger(ice, 0.5f);
-        Ice script = ice.AddComponent<Ice>();
-        script.particles = Child("Particles", ice, typeof(ParticleSystem));
+        GameObject patch = Threat(name, typeof(AudioSource));
+        Trigger(patch, 0.5f);
+        dynamic script = patch.AddComponent(type);
+        script.particles = Child("Particles", patch, typeof(ParticleSystem));
         script.death = Puff;
-        return ice;
-    }
-
-    GameObject MudThreat()
-    {
-        GameObject mud = Threat("Mud", typeof(AudioSource));
-        Trigger(mud, 0.5f);
-        Mud script = mud.AddComponent<Mud>();
-        script.particles = Child("Particles", mud, typeof(ParticleSystem));
-        script.death = Puff;
-        return mud;
+        return patch;
     }
 
     static GameObject WindThreat()

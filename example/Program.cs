@@ -1,6 +1,7 @@
-// The host's part of the game: builds the scene, presses Play, then reads one player action a
-// line from standard input (tap or an empty line, click NAME, wait S), running one second of
-// frames after each and printing each change of a visible Text as "NAME: text".
+// The host's part of the game: builds the scene (in the mode that the first argument names, STORY
+// by default), presses Play, then reads one player action a line from standard input (tap or an
+// empty line, click NAME, wait S), running one second of frames after each and printing each
+// change of a visible Text as "NAME: text".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,9 +11,9 @@ public static class Program
 {
     static readonly Dictionary<Text, string> shown = new Dictionary<Text, string>();
 
-    public static void Main()
+    public static void Main(string[] args)
     {
-        GameScene scene = GameScene.Build();
+        GameScene scene = GameScene.Build(args.Length > 0 ? Enum.Parse<GameController.mode>(args[0]) : GameController.mode.STORY);
         Engine.Run(0.1f);
         Show();
         scene.Click("PlayButton");

@@ -10,17 +10,6 @@ public class GameTests
     static GameController Game => Play.Game;
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
-    /// <summary>Taps once a second, as the example's player does, until two cars meet.</summary>
-    static void TapUntilCrash()
-    {
-        for (int i = 0; i < 15 && !Game.IsGameOver; i++)
-        {
-            Play.Tap();
-            Play.Run(1);
-        }
-        Assert.True(Game.IsGameOver);
-    }
-
     // G1
     [Fact]
     public void StartUpLoadsDefaultsAndShowsTheLastLevel()
@@ -62,7 +51,7 @@ public class GameTests
         CarController second = Play.CurrentCar();
         Assert.Equal(GameScene.PlayH, second.transform.position.z, 0);
         Play.Tap();
-        Assert.Contains("warn", Game.warn.Triggers);
+        Assert.True(Game.warn.GetBool("warn"));
         Assert.Equal(0, second.GetComponent<Rigidbody>().velocity.x, 1);
         Play.Run(0.5f);
         Input.SendTouch(Vector2.zero);
@@ -105,7 +94,7 @@ public class GameTests
         string log = Play.Logged(() =>
         {
             Play.Started();
-            TapUntilCrash();
+            Play.TapUntilCrash();
         });
         Play.Run(0.1f);
         Assert.True(GameObject.Find("Crash") != null);
@@ -150,7 +139,7 @@ public class GameTests
         Assert.False(cup.activeSelf);
     }
 
-    // A car running into the coin power-up collects it: coins, a coin event, and the coin jumps away.
+    // G4: a car running into the coin power-up collects it: coins, a coin event, and the coin jumps away.
     [Fact]
     public void ACarCollectsTheCoin()
     {
@@ -187,7 +176,7 @@ public class GameTests
     {
         Play.Started();
         Game.score = 7;
-        TapUntilCrash();
+        Play.TapUntilCrash();
         Assert.False(Game.revivePanel.activeSelf);
         Game.Replay();
         Assert.True(Game.IsGameOver);
@@ -200,7 +189,7 @@ public class GameTests
         Play.Started();
         MonetizationManager.iRewardedAds = new ReadyAds();
         Game.score = 7;
-        TapUntilCrash();
+        Play.TapUntilCrash();
         int score = Game.score;
         Assert.True(Game.revivePanel.activeSelf);
         Play.Click("ReviveButton");
@@ -217,7 +206,7 @@ public class GameTests
     [Fact]
     public void RemixDrawsTheNextLevelWhenNoCarIsLeft()
     {
-        Play.Started(scene => { Play.TutorialsDone(scene); scene.Game.gameMode = GameController.mode.REMIX; scene.Game.carsPerLevel = 1; });
+        Play.Started(scene => { Play.TutorialsDone(scene); scene.Game.carsPerLevel = 1; }, GameController.mode.REMIX);
         Assert.Equal("1 CARS TO CROSS", Game.carsLeftText.text);
         Play.Run(0.5f);
         Play.Tap();

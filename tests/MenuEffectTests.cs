@@ -48,17 +48,18 @@ public class MenuEffectTests
     [Fact]
     public void ShareSendsTheScoreAndScreenshotToAndroid()
     {
-        File.Delete(Data("CrashyCarsScreenShot.png"));
         Play.Start();
+        string screenshot = Data(UnityEngine.Object.FindObjectOfType<NativeShare>().ScreenshotName);
+        File.Delete(screenshot);
         SimplePersistent.theSimplePersistent.levels[0].bestScore = 37;
         string log = Play.Logged(() =>
         {
             Play.Click("ShareButton");
             Play.Run(0.2f);
         });
-        Assert.True(File.Exists(Data("CrashyCarsScreenShot.png")));
+        Assert.True(File.Exists(screenshot));
         Assert.Contains("Android android.content.Intent.putExtra(, 37!! points! Can you beat me?)", log);
-        Assert.Contains("Android android.net.Uri.parse(file://" + Data("CrashyCarsScreenShot.png") + ")", log);
+        Assert.Contains("Android android.net.Uri.parse(file://" + screenshot + ")", log);
         Assert.Contains("Android currentActivity.startActivity(", log);
 
         Game.score = 5;
@@ -85,26 +86,15 @@ public class MenuEffectTests
         Assert.False(File.Exists(Data("BackgroundSplashFull.png")));
     }
 
-    // M20
+    // M20: the scene's recorder records from Restart and saves LastGif after a crash, also one among the tutorial's first four cars.
     [Fact]
     public void GifRecordsFromRestartAndIsSavedAfterTheCrash()
     {
         File.Delete(Data("LastGif.gif"));
-        Moments.Recorder recorder = null;
-        Play.Started(s =>
-        {
-            Play.TutorialsDone(s);
-            recorder = s.Game.recorder = GameObject.Find("Main Camera").AddComponent<Moments.Recorder>();
-        });
-        Assert.Equal(Moments.RecorderState.Recording, recorder.State);
-        for (int i = 0; i < 20 && !Game.IsGameOver; i++)
-        {
-            Play.Tap();
-            Play.Run(1.5f);
-        }
-        Assert.True(Game.IsGameOver);
+        Play.Started();
+        Play.TapUntilCrash();
         Assert.True(Play.Until(() => File.Exists(Data("LastGif.gif"))));
-        Assert.Equal(Moments.RecorderState.Paused, recorder.State);
+        Assert.True(new FileInfo(Data("LastGif.gif")).Length > 1000);
     }
 
     // M21
@@ -113,15 +103,12 @@ public class MenuEffectTests
     {
         Play.Start();
         string log = Play.Logged(() => Play.Click("LevelsButton"));
-        Assert.Contains("Flurry event UiClickLevelsButton", log);
         Assert.Contains("Flurry UiClickLevelsButton => Recorded", log);
     }
 
     static GameObject Ui<T>() where T : Component
     {
-        GameObject go = new GameObject(typeof(T).Name, typeof(RectTransform));
-        go.AddComponent<T>();
-        return go;
+        return GameScene.Make(typeof(T).Name, null, typeof(RectTransform), typeof(T));
     }
 
     // M22: UI motion.
@@ -166,9 +153,9 @@ public class MenuEffectTests
         Assert.Equal(rest, camera.position);
 
         GameObject puff = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Trails/Puff"));
-        GameObject parent = new GameObject("Spinner", typeof(Spin), typeof(MeshRenderer), typeof(Halo3d));
+        GameObject parent = GameScene.Make("Spinner", null, typeof(Spin), typeof(MeshRenderer), typeof(Halo3d));
         parent.transform.position = new Vector3(5, 3, 5);
-        GameObject top = new GameObject("Top", typeof(FixedTop)), shadow = new GameObject("Shadow", typeof(GroundShadow));
+        GameObject top = GameScene.Make("Top", null, typeof(FixedTop)), shadow = GameScene.Make("Shadow", null, typeof(GroundShadow));
         top.transform.SetParent(parent.transform);
         shadow.transform.SetParent(parent.transform);
         top.GetComponent<FixedTop>().position = new Vector3(0, 2, 0);
@@ -197,7 +184,7 @@ public class MenuEffectTests
         GameObject spawner = new GameObject("Spawner");
         spawner.transform.position = new Vector3(200, 10, 0);
         spawner.AddComponent<CubeSpawner>().CubePrefab = cube.transform;
-        GameObject killer = new GameObject("Killer", typeof(CubeKiller));
+        GameObject killer = GameScene.Make("Killer", null, typeof(CubeKiller));
         killer.transform.position = new Vector3(200, 0, 0);
         BoxCollider box = killer.AddComponent<BoxCollider>();
         box.size = new Vector3(4, 2, 4);

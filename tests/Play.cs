@@ -8,22 +8,22 @@ static class Play
     public static GameScene Scene;
     public static GameController Game => Scene.Game;
 
-    /// <summary>Builds the example's scene from fresh progress and runs its first frames (Start).</summary>
-    public static GameScene Start(Action<GameScene> beforeLoad = null)
+    /// <summary>Builds the example's scene, in the given mode, from fresh progress and runs its first frames (Start).</summary>
+    public static GameScene Start(Action<GameScene> beforeLoad = null, GameController.mode gameMode = GameController.mode.STORY)
     {
         foreach (string file in new[] { "persistent.dat", "totalCounter.dat", "achievements.dat" })
             System.IO.File.Delete(System.IO.Path.Combine(Application.persistentDataPath, file));
         MonetizationManager.iRewardedAds = new UnityEngine.Advertisements.RewardedAds();
-        Scene = GameScene.Build();
+        Scene = GameScene.Build(gameMode);
         beforeLoad?.Invoke(Scene);
         Engine.Run(0.1f);
         return Scene;
     }
 
     /// <summary>Starts the scene and presses Play, so the first car is on its way.</summary>
-    public static GameScene Started(Action<GameScene> beforeLoad = null)
+    public static GameScene Started(Action<GameScene> beforeLoad = null, GameController.mode gameMode = GameController.mode.STORY)
     {
-        Start(beforeLoad);
+        Start(beforeLoad, gameMode);
         Click("PlayButton");
         Engine.Run(0.2f);
         return Scene;
@@ -42,6 +42,17 @@ static class Play
     }
 
     public static void Run(float seconds) => Engine.Run(seconds);
+
+    /// <summary>Taps once a second, as the example's player does, until two cars meet.</summary>
+    public static void TapUntilCrash()
+    {
+        for (int i = 0; i < 15 && !Game.IsGameOver; i++)
+        {
+            Tap();
+            Run(1);
+        }
+        Xunit.Assert.True(Game.IsGameOver);
+    }
 
     /// <summary>Runs frames until the condition holds; false after the given seconds.</summary>
     public static bool Until(Func<bool> condition, float seconds = 10)
