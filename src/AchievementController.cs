@@ -160,7 +160,7 @@ public sealed class AchievementController
         file.Close();
     }
 
-    public void Load()
+    void Load()
     {
         if (File.Exists(Application.persistentDataPath + "/achievements.dat"))
         {

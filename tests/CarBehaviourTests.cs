@@ -13,6 +13,9 @@ public partial class CarBehaviourTests
     static T Part<T>(GameObject parent, string name, params Type[] types) where T : Component =>
         Part(parent, name, types.Append(typeof(T)).ToArray()).GetComponent<T>();
 
+    /// <summary>The CarRed prefab, as GameController loads it.</summary>
+    static GameObject CarRed() => (GameObject)Resources.Load("Cars/CarRed", typeof(GameObject));
+
     static GameObject Asset(string name, params Type[] types)
     {
         GameObject go = Engine.Prefab(name);
@@ -40,7 +43,7 @@ public partial class CarBehaviourTests
     static CarController Rushed(Action<GameObject> equip, float wait = 0.1f)
     {
         Random.InitState(3);
-        Play.Started(s => equip(Resources.Load<GameObject>("Cars/CarRed")));
+        Play.Started(s => equip(CarRed()));
         Play.Run(wait);
         CarController car = Play.CurrentCar();
         Play.Tap();
@@ -57,7 +60,7 @@ public partial class CarBehaviourTests
         Random.InitState(3);
         Play.Started(s =>
         {
-            equip(Resources.Load<GameObject>("Cars/CarRed"));
+            equip(CarRed());
             SimplePersistent.theSimplePersistent.carSequence[1] = "Mini";
             SimplePersistent.theSimplePersistent.levels[0].launchDelay = 0;
         });
@@ -75,14 +78,14 @@ public partial class CarBehaviourTests
         return (first, second);
     }
 
-    /// <summary>A car standing still (kinematic body) at a place.</summary>
+    /// <summary>A car standing still (kinematic body) at a place, its box on the ground as a car's is.</summary>
     static GameObject Parked(Vector3 at)
     {
         GameObject go = GameScene.Make("Parked", null, typeof(Rigidbody));
         go.tag = "Car";
         go.GetComponent<Rigidbody>().isKinematic = true;
         BoxCollider box = go.AddComponent<BoxCollider>();
-        box.center = new Vector3(0, 0.5f, 0);
+        box.center = new Vector3(0, 1, 0);
         box.size = new Vector3(1, 2, 1);
         go.transform.position = at;
         return go;
@@ -168,7 +171,7 @@ public partial class CarBehaviourTests
     {
         CarController car = Rushed(p => p.AddComponent<ExtraFreestyle>().prefab = Asset("Sparks", typeof(ParticleSystem)));
         Assert.True(car.transform.position.y > 3.5f);
-        Assert.Equal(45, Vector3.Angle(car.transform.up, Vector3.up), 1);
+        Assert.Equal(45, Vector3.Angle(car.transform.rotation * Vector3.up, Vector3.up), 1);
         Assert.True(car.transform.Find("Sparks(Clone)").gameObject.activeSelf);
         Assert.NotEqual(RigidbodyConstraints.None, car.GetComponent<Rigidbody>().constraints);
     }
@@ -182,7 +185,8 @@ public partial class CarBehaviourTests
     {
         CarController car = Rushed(carries);
         Parked(car, 12);
-        Assert.True(Play.Until(() => car.GetState() == CarController.STATE_JUMP, 0.5f));
+        Engine.Frame();
+        Assert.Equal(CarController.STATE_JUMP, car.GetState());
         Assert.True(V(car).y > 0);
         Assert.True(GameObject.Find("JumpPuff(Clone)").GetComponent<ParticleSystem>().isPlaying);
         Play.Run(0.5f);
@@ -225,7 +229,7 @@ public partial class CarBehaviourTests
     [Fact]
     public void ExtraPolluteHidesTheExhaust()
     {
-        Play.Started(s => Resources.Load<GameObject>("Cars/CarRed").AddComponent<ExtraPollute>());
+        Play.Started(s => CarRed().AddComponent<ExtraPollute>());
         Assert.False(Play.CurrentCar().Exhaust.activeSelf);
     }
 

@@ -19,13 +19,13 @@ public partial class CarBehaviourTests
             sleep.jitter = 0;
         });
         Play.Run(1);
-        Assert.True(car.transform.up.y < -0.9f);
+        Assert.True((car.transform.rotation * Vector3.up).y < -0.9f);
         Assert.Equal(0, Speed(car));
         Assert.True(car.transform.Find("Sleep/Zzz(Clone)").gameObject.activeSelf);
         Assert.False(car.Exhaust.activeSelf);
         Assert.True(Play.Until(() => Speed(car) > 0, 2));
         Assert.NotSame(car, Play.CurrentCar());
-        Assert.True(car.transform.up.y > 0.9f);
+        Assert.True((car.transform.rotation * Vector3.up).y > 0.9f);
         Assert.Equal(car.GetRushVector(), Flat(V(car)));
         Assert.True(car.Exhaust.activeSelf);
     }
@@ -125,7 +125,7 @@ public partial class CarBehaviourTests
     public void AiFoodThrowsPizzaForACoin()
     {
         GameObject pizza = Food();
-        Play.Started(s => Part<AiFood>(Resources.Load<GameObject>("Cars/CarRed"), "Oven").foodPrefab = pizza);
+        Play.Started(s => Part<AiFood>(CarRed(), "Oven").foodPrefab = pizza);
         Parked(Play.CurrentCar().transform.position + new Vector3(10, 0, 10));
         Assert.True(Play.Until(() => SimplePersistent.theSimplePersistent.coinBalance == 1, 2));
         Assert.NotNull(GameObject.Find("CollisionCoins(Clone)"));
@@ -162,14 +162,15 @@ public partial class CarBehaviourTests
         Assert.True(Speed(car) < speed && speed < car.GetRushVector().magnitude);
     }
 
-    // C21: a car ahead (ray): the car turns by deviate degrees at rush speed.
+    // C21: a car ahead (ray): the car turns by deviate degrees on each frame the car is in its path, at rush speed.
     [Fact]
     public void AiSimpleDeviateTurnsAwayFromACar()
     {
-        CarController car = Rushed(p => p.AddComponent<AiSimpleDeviate>().deviate = 5);
+        CarController car = Rushed(p => p.AddComponent<AiSimpleDeviate>().deviate = 0.5f);
         Parked(car, 14);
         Assert.True(Play.Until(() => Vector3.Angle(car.GetRushVector(), V(car)) > 0, 0.5f));
-        Assert.Equal(5, Vector3.Angle(car.GetRushVector(), V(car)), 1);
+        for (int turns = 1; turns <= 5; turns++, Engine.Frame())
+            Assert.Equal(0.5f * turns, Vector3.Angle(car.GetRushVector(), V(car)), 1);
         Assert.Equal(car.GetRushVector().magnitude, Speed(car), 1);
     }
 
@@ -276,7 +277,7 @@ public partial class CarBehaviourTests
     [Fact]
     public void MedicPlaysDeath()
     {
-        Play.Started(s => Part<Medic>(Resources.Load<GameObject>("Cars/CarRed"), "Medic", typeof(Animator)));
+        Play.Started(s => Part<Medic>(CarRed(), "Medic", typeof(Animator)));
         Assert.True(Play.CurrentCar().transform.Find("Medic").GetComponent<Animator>().GetBool("Death_b"));
     }
 

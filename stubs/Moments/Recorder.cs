@@ -23,21 +23,21 @@ namespace Moments
         public Action<int, float> OnFileSaveProgress;
         public Action<int, string> OnFileSaved;
 
-        public RecorderState State { get; private set; } = RecorderState.Paused;
+        private RecorderState state = RecorderState.Paused;
 
         public void Record()
         {
-            State = RecorderState.Recording;
+            state = RecorderState.Recording;
         }
 
         public void Pause()
         {
-            State = RecorderState.Paused;
+            state = RecorderState.Paused;
         }
 
         public void Save(string name)
         {
-            State = RecorderState.PreProcessing;
+            state = RecorderState.PreProcessing;
             OnPreProcessingDone?.Invoke();
             string path = Application.persistentDataPath + "/" + name + ".gif";
             using (var image = new Image<Rgba32>(Size, Size))
@@ -53,12 +53,12 @@ namespace Moments
             saveId++;
             OnFileSaveProgress?.Invoke(saveId, 1f);
             OnFileSaved?.Invoke(saveId, path);
-            State = RecorderState.Paused;
+            state = RecorderState.Paused;
         }
 
         void Update()
         {
-            if (State != RecorderState.Recording)
+            if (state != RecorderState.Recording)
                 return;
             frames.Enqueue(new GifFrame { Width = Size, Height = Size, Data = new Color32[Size * Size] });
             if (frames.Count > MaxFrames)

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public string ClassName { get; }
         public AndroidJavaObject(string className, params object[] args)
@@ -18,10 +18,8 @@ namespace UnityEngine
 
         public void Call(string method, params object[] args) => Log(method, args);
         public T Call<T>(string method, params object[] args) { Log(method, args); return Result<T>(method); }
-        public void CallStatic(string method, params object[] args) => Log(method, args);
         public T CallStatic<T>(string method, params object[] args) { Log(method, args); return Result<T>(method); }
         public T GetStatic<T>(string field) { Log(field, null); return Result<T>(field); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -269,12 +269,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static IEnumerator InvokeLater(MonoBehaviour owner, string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Send(owner, method);
-        }
-
         static void RunCoroutines()
         {
             foreach (Coroutine co in coroutines.ToList())

@@ -11,8 +11,6 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void Clear() { }
 
         public ShapeModule shape => new ShapeModule(this);
 

@@ -201,9 +201,11 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        /// <summary>Distance along the ray at which it enters the box (0 when it starts inside), or null.</summary>
+        /// <summary>Distance along the ray at which it enters the box, or null when it misses or starts inside, as Unity's rays do.</summary>
         static float? Enter(Bounds b, Vector3 o, Vector3 d)
         {
+            // A ray along a face counts as inside the box: a resting body's height carries rounding noise.
+            b.extents += Vector3.one * 1e-4f;
             if (b.Contains(o)) return null;
             float tmin = 0, tmax = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)

@@ -94,7 +94,6 @@ namespace UnityEngine
         public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
         {
             if (Engine.assets.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset)) return asset;
@@ -147,7 +146,6 @@ namespace UnityEngine
     // ---- assets ----
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
@@ -186,7 +184,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
     }
 
@@ -197,17 +194,12 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
-        public Color color { get; set; } = Color.white;
-        public float range { get; set; } = 10f;
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        readonly List<string> triggers = new List<string>();
-        /// <summary>The triggers set so far, in order, as a host can read them.</summary>
-        public IReadOnlyList<string> Triggers => triggers;
-        public void SetTrigger(string name) { triggers.Add(name); parameters[name] = true; }
+        public void SetTrigger(string name) => parameters[name] = true;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
     }
@@ -219,7 +211,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 }
 

@@ -38,7 +38,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color { get; set; } = Color.white;
-        public RectTransform rectTransform => (RectTransform)transform;
     }
 
     public class Text : Graphic
@@ -77,6 +76,5 @@ namespace UnityEngine.UI
 
     public class ScrollRect : Behaviour
     {
-        public RectTransform content { get; set; }
     }
 }
