@@ -282,6 +282,9 @@ public partial class GameScene
         return go;
     }
 
+    /// <summary>A blank placeholder clip of the given length on the object's AudioSource.</summary>
+    static void Sound(GameObject go, float length) => go.GetComponent<AudioSource>().clip = new AudioClip { name = go.name, length = length };
+
     static GameObject Child(string name, GameObject parent, params Type[] components)
     {
         GameObject go = Make(name, parent.transform);
@@ -306,6 +309,7 @@ public partial class GameScene
     GameObject GroundThreat(string name, Type type)
     {
         GameObject patch = Threat(name, typeof(AudioSource));
+        Sound(patch, 0.3f);
         Trigger(patch, 0.5f);
         dynamic script = patch.AddComponent(type);
         script.particles = Child("Particles", patch, typeof(ParticleSystem));
@@ -339,6 +343,7 @@ public partial class GameScene
     static GameObject SpeakerThreat()
     {
         GameObject speaker = Threat("Speaker", typeof(AudioSource));
+        Sound(speaker, 0.5f);
         Trigger(speaker, 0);
         Child("Stop", speaker, typeof(ParticleSystem));
         speaker.AddComponent<Speaker>();
@@ -374,9 +379,11 @@ public partial class GameScene
     static TeleportPod Pod(string name, GameObject pair)
     {
         GameObject pod = Child(name, pair, typeof(ParticleSystem), typeof(AudioSource));
+        Sound(pod, 0.5f);
         Trigger(pod, 0);
         TeleportPod script = pod.AddComponent<TeleportPod>();
         script.ray = Child("Ray", pod, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        script.ray.duration = 1;
         return script;
     }
 }

@@ -18,7 +18,7 @@ public class AiZigzagCross : MonoBehaviour {
 		// Global clock, so every zigzag car swings in step; e.g. at Time.time 8.7, ccc is 2.7 and
 		// the car turns -90 degrees.
 		float ccc = Time.time % 6;
-		if (carController.GetState () != CarController.STATE_LAUNCH) {
+		if (carController.GetState () == CarController.STATE_OK) {
 
 			// Each half-second side step is undone by the opposite one, so the path stays centred
 			// on the rush line.

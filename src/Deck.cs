@@ -31,7 +31,7 @@ public class Deck <T> {
 		draw.RemoveAll (e => {tmp.Add(e); return true;});
 
 		// Put the reusable cards back randomly in the deck
-		tmp.RemoveAll (e => {draw.Insert(Random.Range(0, draw.Count - 1), e); return true;});
+		tmp.RemoveAll (e => {draw.Insert(Random.Range(0, draw.Count + 1), e); return true;});
 	}
 
 	// Add a card to the deck

@@ -74,7 +74,9 @@ public class Ice : MonoBehaviour {
             carController.ShowDanger(true);
             carController.History += ">ice";
             CounterController.Instance.EventHistory(carController.History);
-            Destroy(gameObject);
+            // The patch skids no other car and goes once its sound has played.
+            GetComponent<Collider>().enabled = false;
+            Destroy(gameObject, audio.clip.length);
         }
         else
         if (other.gameObject.CompareTag("Car"))

@@ -98,8 +98,10 @@ public class Love : MonoBehaviour {
             lovers.Remove(other.gameObject);
             other.gameObject.GetComponent<Rigidbody>().velocity = other.gameObject.GetComponent<CarController>().GetRushVector();
             
-            // The first car to leave ends the love zone; OnDestroy then frees any cars still held.
-            Destroy(gameObject);
+            // The first car to leave ends the love zone and frees any cars still held, until the
+            // switch brings it back.
+            OnDestroy();
+            gameObject.SetActive(false);
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * Car contact lifts the object to height 40 and resets the linked trigger; Update then lowers it
- * each frame down to 2.
+ * Car contact lifts the object to height 40 and shows and resets the linked trigger; Update then
+ * lowers it each frame down to 2.
  */
 using UnityEngine;
 
@@ -21,6 +21,7 @@ public class LoveSwitch : MonoBehaviour
         if (other.gameObject.CompareTag("Car"))
         {
             transform.position = new Vector3(transform.position.x, 40, transform.position.z);
+            trigger.gameObject.SetActive(true);
             trigger.Reset();
             audio.Play();
         }

@@ -26,8 +26,8 @@ public class PanelActivate : MonoBehaviour {
 		}
 
 		// A name that matches no child leaves all panels hidden.
-		if(gameObject.transform.Find(name) != null){
-			(gameObject.transform.Find(name)).gameObject.SetActive(true);
+		if(root.Find(name) != null){
+			(root.Find(name)).gameObject.SetActive(true);
 		}
 	}
 }

@@ -1,10 +1,11 @@
 /*
  * Lays out one card per non-boss car from SimplePersistent in a horizontally scrolling grid and
  * switches the picker and its cards between usable and locked states. BuildList runs on Start and
- * again on Reset. It scales the prefab so rowCount cards fill the container's height, widens the
- * container to hold every column, then places each card by explicit offsets. SelectableActivate
- * and SelectableDeactivate toggle the parent ScrollRect together with every card built so far, and
- * Refresh passes the call on to carSequence.
+ * again on Reset, which first destroys the cards of the previous build. It scales the prefab so
+ * rowCount cards fill the container's height, widens the container to hold every column, then
+ * places each card by explicit offsets. SelectableActivate and SelectableDeactivate toggle the
+ * parent ScrollRect together with every card of the last build, and Refresh passes the call on to
+ * carSequence.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,8 +27,7 @@ public class ScrollableList : MonoBehaviour
     public GameObject notAvailablePanel;
 
     /// <summary>
-    /// Holds every card BuildList has created, across repeated builds, so the toggle methods reach
-    /// all of them.
+    /// Holds the cards of the last build, so the toggle methods reach all of them.
     /// </summary>
     List<GameObject> cards=new List<GameObject>();
 
@@ -45,6 +45,11 @@ public class ScrollableList : MonoBehaviour
 
     public void Reset()
     {
+        cards.RemoveAll(delegate (GameObject go)
+        {
+            Destroy(go);
+            return true;
+        });
         BuildList();
     }
 

@@ -1,10 +1,11 @@
 /*
  * Lays out one CardLevel per entry in SimplePersistent's level list in a horizontally scrolling
- * grid and switches the picker and its cards between states. BuildList runs on Start and on Reset;
- * it sizes each card from the container height and rowCount, widens the container to fit every
- * column and positions each card by explicit offsets. Each card gets this list as its parent and
- * the shared not-available panel, and DeactivateAll, SelectableActivate and SelectableDeactivate
- * pass the call on to every card built so far.
+ * grid and switches the picker and its cards between states. BuildList runs on Start and on Reset,
+ * which first destroys the cards of the previous build; it sizes each card from the container
+ * height and rowCount, widens the container to fit every column and positions each card by
+ * explicit offsets. Each card gets this list as its parent and the shared not-available panel, and
+ * DeactivateAll, SelectableActivate and SelectableDeactivate pass the call on to every card of the
+ * last build.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,6 +31,11 @@ public class ScrollableListLevels : MonoBehaviour {
 
     public void Reset()
     {
+        cards.RemoveAll(delegate (GameObject go)
+        {
+            Destroy(go);
+            return true;
+        });
         BuildList();
     }
 
@@ -106,7 +112,7 @@ public class ScrollableListLevels : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reaches every card in cards, including cards left from earlier builds.
+    /// Reaches every card of the last build.
     /// </summary>
     public void DeactivateAll()
     {

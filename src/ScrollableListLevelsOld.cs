@@ -1,9 +1,9 @@
 /*
  * Builds the same horizontally scrolling level grid as ScrollableListLevels, but with CardLevelOld
  * cards and without the selectable toggles or the not-available panel. BuildList runs on Start and
- * on Reset. It derives each card's size from the container height divided by rowCount, sizes the
- * container to the number of columns and places each card at explicit offsets. DeactivateAll tells
- * every card created so far to Deactivate.
+ * on Reset, which first destroys the cards of the previous build. It derives each card's size from
+ * the container height divided by rowCount, sizes the container to the number of columns and places
+ * each card at explicit offsets. DeactivateAll tells every card of the last build to Deactivate.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,6 +28,11 @@ public class ScrollableListLevelsOld : MonoBehaviour
 
     public void Reset()
     {
+        cards.RemoveAll(delegate (GameObject go)
+        {
+            Destroy(go);
+            return true;
+        });
         BuildList();
     }
 
@@ -102,7 +107,7 @@ public class ScrollableListLevelsOld : MonoBehaviour
     }
 
     /// <summary>
-    /// Reaches every card in cards, including cards kept from earlier builds.
+    /// Reaches every card of the last build.
     /// </summary>
     public void DeactivateAll()
     {

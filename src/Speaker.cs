@@ -50,10 +50,12 @@ public class Speaker : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Car") && other.gameObject.GetComponent<CarController>().GetState() != CarController.STATE_LAUNCH)
         {
-            // Sends the car back against its rush direction, then the speaker is used up.
+            // Sends the car back against its rush direction, then the speaker is used up and goes
+            // once its sound has played.
             other.GetComponent<Rigidbody>().velocity = - other.GetComponent<CarController>().GetRushVector();
             audio.Play();
-            Destroy(gameObject);
+            sphereCollider.enabled = false;
+            Destroy(gameObject, audio.clip.length);
         }
     }
 }

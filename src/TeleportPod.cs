@@ -74,8 +74,11 @@ public class TeleportPod : MonoBehaviour
             ray.Stop();
             ray.Play();
             audio.Play();
-            // Destroys the parent object once one car has teleported.
-            Destroy(transform.parent.gameObject);
+            // Once one car has teleported, the pair takes no other and the parent object is
+            // destroyed when the ray and the sound have played.
+            sphereCollider.enabled = false;
+            dstTeleportPod.sphereCollider.enabled = false;
+            Destroy(transform.parent.gameObject, Mathf.Max(ray.duration, audio.clip.length));
         }
     }
 }

@@ -22,7 +22,7 @@ public class Tips : MonoBehaviour {
 	/// 3 tips a fourth call shows the first again.
 	/// </summary>
 	public bool NextTip (int level) {
-        if(level>=levelTips.Length||levelTips[level]==null)
+        if(level>=levelTips.Length||levelTips[level]==null||levelTips[level].tips.Length==0)
         {
             return false;
         }

@@ -210,6 +210,12 @@ public partial class CarBehaviourTests
         Assert.Equal(Quaternion.Euler(0, 90, 0) * car.GetRushVector(), V(car));
         Assert.True(Play.Until(() => Time.time > 2.55f));
         Assert.Equal(Quaternion.Euler(0, -90, 0) * car.GetRushVector(), V(car));
+
+        // A jumping car keeps its jump: only a car in the normal state zigzags.
+        car.GetComponent<Rigidbody>().velocity += new Vector3(0, 20, 0);
+        car.jump();
+        Engine.Frame();
+        Assert.True(V(car).y > 0);
     }
 
     // C25: the body hops (height 0..10) and the shell widens and narrows with the speed.

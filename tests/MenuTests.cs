@@ -43,6 +43,10 @@ public class MenuTests
         Assert.NotNull(Find(CarCard(1) + "/Lock"));
         Assert.Null(Find(CarCard(0) + "/Lock"));
         Assert.Null(Find(CarCard(0) + "/Price"));
+
+        Find("CarList").GetComponent<ScrollableList>().Reset();
+        Engine.Frame();
+        Assert.Equal(11, UnityEngine.Object.FindObjectsOfType<Card>().Length);
     }
 
     // M2
@@ -175,6 +179,10 @@ public class MenuTests
         Assert.True(P.levels[1].activated);
         Assert.False(P.levels[0].activated);
         Assert.Equal("Cloudy\nBEST 0", Play.Game.bestText.text);
+
+        Find("LevelList").GetComponent<ScrollableListLevels>().Reset();
+        Engine.Frame();
+        Assert.Equal(P.levels.Count, UnityEngine.Object.FindObjectsOfType<CardLevel>().Length);
     }
 
     // M7
@@ -248,6 +256,10 @@ public class MenuTests
         Assert.Equal(Color.grey, basic.color);
         Assert.Equal(1, Play.Game.storyLevelIndex);
         Assert.True(P.levels[1].activated && !P.levels[0].activated);
+
+        Find("OldLevelList").GetComponent<ScrollableListLevelsOld>().Reset();
+        Engine.Frame();
+        Assert.Equal(P.levels.Count, UnityEngine.Object.FindObjectsOfType<CardLevelOld>().Length);
     }
 
     /// <summary>Completes the three missions of the first level, as their counters would.</summary>
@@ -375,6 +387,12 @@ public class MenuTests
         Assert.NotNull(Find("CarsButton"));
         Click("CloseMenuButton");
         Assert.Null(Find("LevelsPanel"));
+
+        // A switch outside its root shows the panel under the root.
+        PanelActivate outside = GameScene.Make("Switch", null).AddComponent<PanelActivate>();
+        outside.root = Find("MenuCanvas").transform;
+        outside.ActivatePanel("CarsPanel");
+        Assert.NotNull(Find("CarsPanel"));
     }
 
     // M13
@@ -488,5 +506,7 @@ public class MenuTests
         Assert.True(tips.NextTip(0));
         Assert.Equal("Pick up coins to unlock new cars", tips.text.text);
         Assert.False(tips.NextTip(9));
+        tips.levelTips[0].tips = new string[0];
+        Assert.False(tips.NextTip(0));
     }
 }

@@ -100,9 +100,11 @@ public class ThreatTests
         {
             GameObject ice = Spawn(Threat("LevelSnow"));
             Ahead(ice, car, 3);
-            Assert.True(Play.Until(() => ice == null, 1));
-            Assert.Equal(CarController.STATE_BANANA, car.GetState());
+            Assert.True(Play.Until(() => car.GetState() == CarController.STATE_BANANA, 1));
+            // The skid sound plays on the patch, which goes once it has played.
+            Assert.True(ice != null && ice.GetComponent<AudioSource>().isPlaying);
             turns[i] = Turn(car.GetRushVector(), body.velocity);
+            Assert.True(Play.Until(() => ice == null, 1));
             Assert.True(Play.Until(() => car.GetState() == CarController.STATE_OK, 1));
         }
         Assert.Equal(10, Mathf.Abs(turns[0]), 1);
@@ -152,8 +154,14 @@ public class ThreatTests
         Assert.True(Play.Until(() => Turn(rush, body.velocity) > 0.5f, 0.5f));
         Assert.Equal(rush.magnitude, body.velocity.magnitude, 1);
 
+        // The car leaving ends the zone until the switch brings it back.
+        zone.transform.position += new Vector3(0, 20, 0);
+        Assert.True(Play.Until(() => !heart.activeSelf, 0.5f));
+        Assert.Equal(rush, body.velocity);
+
         Ahead(zone, car, 2);
         Assert.True(Play.Until(() => zone.transform.position.y > 30, 0.5f));
+        Assert.True(heart.activeSelf);
         Assert.Equal(rush, body.velocity);
         Assert.Equal(0, heart.GetComponent<SphereCollider>().radius);
         Play.Run(0.5f);
@@ -185,8 +193,11 @@ public class ThreatTests
         GameObject speaker = Spawn(Threat("LevelAlarm"));
         CarController car = Rushed(3);
         Ahead(speaker, car, 3);
-        Assert.True(Play.Until(() => speaker == null, 1));
+        Assert.True(Play.Until(() => Vector3.Dot(car.GetComponent<Rigidbody>().velocity, car.GetRushVector()) < 0, 1));
         Assert.Equal(-car.GetRushVector().z, car.GetComponent<Rigidbody>().velocity.z, 1);
+        // Its sound plays on, and the speaker goes once it has played.
+        Assert.True(speaker != null && speaker.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Play.Until(() => speaker == null, 1));
     }
 
     // L7: a grown pod moves a car to its pair once, then the pair is gone.
@@ -200,8 +211,10 @@ public class ThreatTests
         Ahead(b.gameObject, car, 0, 20);
         Vector3 target = b.position;
         Ahead(a.gameObject, car, 7);
-        Assert.True(Play.Until(() => pair == null, 1));
-        Assert.Equal(target, car.transform.position);
+        Assert.True(Play.Until(() => car.transform.position == target, 1));
+        // The ray and the sound play on, and the pair goes once they have.
+        Assert.True(pair != null && a.GetComponent<AudioSource>().isPlaying);
+        Assert.True(Play.Until(() => pair == null, 2));
     }
 
     // L8: the meteor lands and stays; a car passing beside it makes it vaporize.

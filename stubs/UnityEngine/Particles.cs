@@ -7,6 +7,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; } = true;
         public float startSpeed { get; set; } = 5f;
         public float startLifetime { get; set; } = 5f;
+        public float duration { get; set; } = 5f;
         ShapeValues shapeValues = new ShapeValues();
 
         public void Play() { isPlaying = true; }

@@ -161,7 +161,11 @@ namespace UnityEngine
         public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
     }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        /// <summary>Seconds, as the host's placeholder clip gives them.</summary>
+        public float length { get; set; }
+    }
 
     public class PhysicMaterial : Object { }
 
