@@ -38,10 +38,10 @@ public class AiSimpleJump : MonoBehaviour {
 				// Debug
 				Debug.DrawLine (transform.position + dir * 1f, transform.position + dir * hitInfo.distance, Color.red);
 
-				// Vertical speed is added every frame a car is ahead, even while airborne.
-				body.velocity += new Vector3(0, power, 0);
-				// The jump state and puff are only triggered from the ground, at or below y = 0.5.
+				// Vertical speed, the jump state and puff are only triggered from the ground, at or
+				// below y = 0.5.
 				if (this.gameObject.transform.position.y <= 0.5) {
+					body.velocity += new Vector3(0, power, 0);
 					print ("hop");
 					this.GetComponent<CarController>().jump();
 					

@@ -24,7 +24,7 @@ public class CameraShake : MonoBehaviour
     void Update()
     {
         if(doShake)
-        transform.position = initialPosition+currentPower * new Vector3(Random.Range(-1,1), Random.Range(-1, 1), Random.Range(-1, 1));
+        transform.position = initialPosition+currentPower * new Vector3(Random.Range(-1f,1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f));
     }
 
     IEnumerator StopShake(float delay)
@@ -39,6 +39,7 @@ public class CameraShake : MonoBehaviour
         }
 
         doShake = false;
+        transform.position = initialPosition;
     }
 
     public void Shake()

@@ -241,7 +241,7 @@ public class CarController : MonoBehaviour, IObjectHistory {
 		// If the car is falling too much, destroy it
 		if (GetComponent<Transform>().position.y < -1f) {
 			gameController.RecycleCar(gameObject);
-			state = STATE_OK;
+			state = STATE_LAUNCH;
 		}
 
 	} // Update

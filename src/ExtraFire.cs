@@ -47,7 +47,7 @@ public class ExtraFire : MonoBehaviour, IExtra {
 	}
 
 	public void Frame() {
-		// Only one fire is tracked; a new trigger replaces it even if the previous one is still
+		// Only one fire is tracked; a new live fire replaces it even if the previous one is still
 		// burning.
 		if (fire) {
 			if (fire.IsDry) {
@@ -72,9 +72,10 @@ public class ExtraFire : MonoBehaviour, IExtra {
 	// Trigger events are still valid
 	public void OnTriggerEnter(Collider other) {
 		if (other.gameObject.CompareTag ("Fire")) {
-			fire = other.gameObject.GetComponent<Fire> ();
-			// A dying fire scores nothing, so the same fire cannot be scored twice.
-			if (fire) { if (!fire.IsDying) {
+			Fire entered = other.gameObject.GetComponent<Fire> ();
+			// A dying fire scores nothing and is not tracked, so the same fire cannot be scored twice.
+			if (entered) { if (!entered.IsDying) {
+				fire = entered;
 				firePos = other.gameObject.transform.position;
 
 				gameController.AddScore (10, other.gameObject);

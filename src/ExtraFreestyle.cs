@@ -31,9 +31,9 @@ public class ExtraFreestyle : MonoBehaviour, IExtra {
 	private void NewTrick() {
 		int f;
 		do {
-			// Range with int bounds excludes 3, so only tricks 0 to 2 are drawn and case 3 is
-			// never reached; the loop never repeats the previous trick.
-			f = UnityEngine.Random.Range (0, 3);
+			// Range with int bounds excludes 4, so tricks 0 to 3 are drawn; the loop never repeats
+			// the previous trick.
+			f = UnityEngine.Random.Range (0, 4);
 		} while(f == fig);
 		fig = f;
 		sparks.SetActive (true);

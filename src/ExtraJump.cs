@@ -37,11 +37,10 @@ public class ExtraJump : MonoBehaviour, IExtra {
 		if(Physics.Raycast(transform.position + fwd * 2f, fwd, out hit, distance)) {
 			if(hit.transform.gameObject.tag == "Car") {// we found a car
 				UnityEngine.Debug.DrawLine (transform.position + fwd , transform.position + fwd * hit.distance, Color.red);
-				// Vertical speed is added every frame the car sees another car, not just once.
-				body.velocity = body.velocity + new Vector3(0, power, 0);
-				// Only triggers the jump effect when near the ground, so mid-air hits add speed
-				// without another puff.
+				// Only hops when near the ground, so a car that sees another mid-air gets no more
+				// speed and no other puff.
 				if (gameObject.transform.position.y <= 0.5) {
+					body.velocity = body.velocity + new Vector3(0, power, 0);
 					print("hop");
 					GetComponent<CarController> ().jump();
 					puff.transform.position = transform.position;// add a "puff" halo at the jump

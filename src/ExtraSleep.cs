@@ -83,8 +83,9 @@ public class ExtraSleep: MonoBehaviour, IExtra {
 	}
 
 	public void Recycle() {
-		// Bells are left untouched here, unlike the sleep effect.
 		sleep.SetActive (false);
+		bells.SetActive (false);
+		carController.Exhaust.SetActive (true);
 	}
 
 	private void OnTriggerEnter(Collider other) {

@@ -18,6 +18,7 @@ public class ExtraStretch : MonoBehaviour, IExtra {
 	private Transform backTiresTransform;
 
 	private float rootY;
+	private Vector3 exhaustPosition;
 
 	private int speed = 5;
 
@@ -71,8 +72,9 @@ public class ExtraStretch : MonoBehaviour, IExtra {
 		boxCollider.center = new Vector3(boxCollider.center.x, boxCollider.center.y, (backTransform.localPosition.z - frontTransform.localPosition.z) / 2);
 		boxCollider.size = new Vector3(boxCollider.size.x, boxCollider.size.y, (backTransform.localPosition.z - frontTransform.localPosition.z) + 10);
 
-		// Recorded so that Recycle can restore the rear's height.
+		// Recorded so that Recycle can restore the rear's height and the exhaust's spot.
 		rootY = backTiresTransform.localPosition.y;
+		exhaustPosition = exhaust.transform.localPosition;
 	}
 
 	public void Recycle() {
@@ -83,7 +85,7 @@ public class ExtraStretch : MonoBehaviour, IExtra {
 		exhaust.transform.localPosition = new Vector3(0, 0, (0.01f));
 		backTransform.localPosition = new Vector3(0, rootY, 0);
 		backTiresTransform.localPosition = new Vector3(0, rootY, 0);
-		exhaust.transform.localPosition = new Vector3(0, rootY, 0);
+		exhaust.transform.localPosition = exhaustPosition;
 	}
 
 	public void Rush() {

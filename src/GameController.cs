@@ -485,9 +485,6 @@ public class GameController : MonoBehaviour
             reviveInfo.SetActive(true);
             powerUpCoins.SetActive(true);
         }
-        // Set back to true right away, so only the single Reset that follows a revive keeps the
-        // score.
-        ResetScore = true;
         bossStart = bossInterval;
         bossCount = 3;
         coins = 0;
@@ -537,6 +534,9 @@ public class GameController : MonoBehaviour
             levelText.text = "WARM-UP";
         }
         levels[currentLevelName].GetComponent<Level>().Restart(ResetScore);
+        // Set back to true once the level has restarted, so only the single Reset that follows a
+        // revive keeps the score and the threats.
+        ResetScore = true;
         currentLevel = 1;
         DayTime = 0.5f;
         levelSwitchDate = Time.time + levelDuration;
@@ -554,9 +554,9 @@ public class GameController : MonoBehaviour
         CheckRentedLevel();
         CheckRentedCars();
         bucketIndex = 0;
-        // bucketIndex restarts at zero and the first car is already chosen. This needs at least
-        // one non-empty bucket after the rental check above.
-        currentCar = sleepingCarBuckets[0][0];
+        // bucketIndex restarts at zero, and no car is current until the first launch, so that
+        // launch rushes no sleeping car.
+        currentCar = null;
     }
 
     public void Restart()

@@ -69,7 +69,7 @@ public class NativeShare : MonoBehaviour
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 		
 		
-		intentObject.Call<AndroidJavaObject>("setType", "image/gif");
+		intentObject.Call<AndroidJavaObject>("setType", "image/png");
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText);
 		
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);

@@ -28,6 +28,9 @@ public class Sparks : MonoBehaviour
 	{
 		if (!other.gameObject.CompareTag ("Car"))
 			return;
+		// A new contact keeps the sparks that the last one's end would stop.
+		if (stopSparks != null)
+			StopCoroutine (stopSparks);
 		otherCar = other.transform;
 			
 		// Places the sparks halfway between this car and the other one.
@@ -43,8 +46,10 @@ public class Sparks : MonoBehaviour
 
 	void OnTriggerExit (Collider other)
 	{
-		// Any trigger exit clears the tracked car, so the wait loop below usually falls straight
+		// A car leaving clears the tracked car, so the wait loop below usually falls straight
 		// through.
+		if (!other.gameObject.CompareTag ("Car"))
+			return;
 		otherCar = null;
 		stopSparks = StartCoroutine (StopSparks ());
 	}

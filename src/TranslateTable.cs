@@ -29,7 +29,8 @@ public class TranslateTable : MonoBehaviour {
 
                 if (!translateTable)
                     Debug.LogError("There needs to be one active TranslateTable script on a GameObject in your scene.");
-                translateTable.Init();
+                else
+                    translateTable.Init();
             }
             return translateTable;
         }

@@ -63,6 +63,7 @@ public class Tutorial : MonoBehaviour {
             fc = 300;
             if (powerUp.tag == "Points")
             {
+                tutorialPanel.SetActive(true);
                 tutorialPanel.transform.Find("Text").GetComponent<Text>().text = "PICK UP\n POINTS";
                 SimplePersistent.theSimplePersistent.doneTutos.Add(powerUp.tag, true);
 

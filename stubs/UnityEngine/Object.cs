@@ -186,6 +186,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
         public static void print(object message) => Debug.Log(message);
     }
 
