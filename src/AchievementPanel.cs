@@ -57,7 +57,7 @@ public class AchievementPanel : MonoBehaviour
         Achievement a = AchievementController.instance.ActiveAchievement;
         if (a != null && a.IsAchieved)
         {
-            SimplePersistent.theSimplePersistent.coinBalance += 2 * (AchievementController.instance.AchievementIndex + 1) * (AchievementController.instance.Level + 1); ;
+            SimplePersistent.theSimplePersistent.coinBalance += 2 * (AchievementController.instance.AchievementIndex + 1) * (AchievementController.instance.Level + 1);
             SimplePersistent.theSimplePersistent.Store();
 
             gameController.UpdateCoinsText();

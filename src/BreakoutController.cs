@@ -12,9 +12,9 @@ public class BreakoutController : MonoBehaviour
     void Start ()
     {
         for (int y = 0; y<=40; y += 5)
-            for (int x=-20; x <= 20; x+=(1*4))
+            for (int x=-20; x <= 20; x += 4)
             {
-                Instantiate(brick,new Vector3(x+ 0 * ((y / 5) % 2),y,0),Quaternion.Euler(0f, 0f, 0f));
+                Instantiate(brick,new Vector3(x,y,0),Quaternion.Euler(0f, 0f, 0f));
             }
 	}
 	

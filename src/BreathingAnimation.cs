@@ -14,7 +14,7 @@ public class BreathingAnimation : MonoBehaviour {
 	void Update () {
         fc++;
         float periodInFrames = 60 * cycle;
-        float v = scale + Mathf.Min((float)fc % periodInFrames, periodInFrames - (float)fc % periodInFrames) / periodInFrames;
+        float v = scale + Mathf.Min(fc % periodInFrames, periodInFrames - fc % periodInFrames) / periodInFrames;
         gameObject.GetComponent<RectTransform>().transform.localScale = new Vector3(v,v,v);
     }
 }

@@ -465,7 +465,7 @@ public class CarController : MonoBehaviour, IObjectHistory {
 				}
 
 				// Blast
-				GameObject collisionRessource = Instantiate (gameController.collisionRessource, transform.position, Quaternion.Euler (0, 0, 0));
+				Instantiate (gameController.collisionRessource, transform.position, Quaternion.Euler (0, 0, 0));
 			} // Impact detected
 		}
 	} // OnCollisionEnter

@@ -275,7 +275,7 @@ public class Card : MonoBehaviour {
                 // below repeats it.
                 Deactivate();
 
-                rentText.text = TranslateTable.instance.Translate("RENT"); ;
+                rentText.text = TranslateTable.instance.Translate("RENT");
                 rentText.fontSize = 36;
                 gameObject.transform.Find("Rent").Find("Text").gameObject.SetActive(false);
 

@@ -101,7 +101,7 @@ public class CardLevelOld : MonoBehaviour {
 			ParentList.DeactivateAll();
 
 			levelArray[levelId].activated = true;
-			((Graphic)img).color = Color.green;
+			img.color = Color.green;
 			SimplePersistent.theSimplePersistent.Store();
 		}
 	}
@@ -109,13 +109,13 @@ public class CardLevelOld : MonoBehaviour {
 	public void Deactivate()
 	{
 		levelArray[levelId].activated = false;
-		((Graphic)img).color = Color.grey;
+		img.color = Color.grey;
 		SimplePersistent.theSimplePersistent.Store();
 	}
 	
 	public void Lock()
 	{
-		((Graphic)img).color = Color.grey;
+		img.color = Color.grey;
 		transform.Find("Lock").gameObject.SetActive(true); // lock
 	}
 	
@@ -123,7 +123,7 @@ public class CardLevelOld : MonoBehaviour {
 	{
 		levelArray[levelId].owned = true;
 		levelArray[levelId].activated = true;
-		((Graphic)img).color = Color.green;
+		img.color = Color.green;
 		SimplePersistent.theSimplePersistent.Store();
 		
 		transform.Find("Lock").gameObject.SetActive(false); // lock

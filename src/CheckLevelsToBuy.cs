@@ -32,7 +32,7 @@ public class CheckLevelsToBuy : MonoBehaviour {
 			}
 		});
 
-		(transform.Find("Buy")).gameObject.SetActive(toBuy);
+		transform.Find("Buy").gameObject.SetActive(toBuy);
 
 		yield break;
 	}

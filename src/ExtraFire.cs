@@ -35,7 +35,7 @@ public class ExtraFire : MonoBehaviour, IExtra {
 		// The fire is placed randomly within 20 units of the origin on every launch, independent
 		// of where the car is.
 		Vector3 targetPos = new Vector3(Random.Range(-20, 20), 0, Random.Range(-20, 20));
-		GameObject extra = Instantiate(prefab, targetPos, Quaternion.Euler(0, 0, 0)) as GameObject;	
+		Instantiate(prefab, targetPos, Quaternion.Euler(0, 0, 0));	
 		water = gameObject.GetComponent<ParticleSystem> ();
 		water.Play ();
 	}

@@ -33,7 +33,7 @@ public class ExtraFood : MonoBehaviour, IExtra {
 		if (other.gameObject.CompareTag("Car")) {
 			// The food spawns 10 units above this object and is thrown upward, so it drops onto
 			// the target after the car has moved on.
-			GameObject food = Instantiate (prefab, transform.position + new Vector3(0, 10, 0), Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+			GameObject food = Instantiate (prefab, transform.position + new Vector3(0, 10, 0), Quaternion.Euler (new Vector3 (0, 0, 0)));
 			food.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 80, 0);
 			food.GetComponent<Rigidbody> ().angularVelocity = new Vector3 (0, Random.Range(-10, 10), 0);
 			food.GetComponent<Food> ().SetGameController (gameController);

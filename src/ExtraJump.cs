@@ -12,7 +12,7 @@ public class ExtraJump : MonoBehaviour, IExtra {
 	void Start() {
 		body = GetComponent<Rigidbody> ();
 		// The puff is not parented, so it stays where the jump happened.
-		puff = Instantiate (prefab, transform.position, transform.rotation) as GameObject;
+		puff = Instantiate (prefab, transform.position, transform.rotation);
 		particles = puff.GetComponent<ParticleSystem>();
 		particles.Stop ();
 		carController = gameObject.GetComponent<CarController> ();

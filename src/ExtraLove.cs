@@ -27,7 +27,7 @@ public class ExtraLove : MonoBehaviour, IExtra {
 		// The owner itself is made unlovable so another love car cannot pull it.
 		gameObject.transform.parent.GetComponent<CarController> ().SetIsLovable(false);
 		carController = gameObject.transform.parent.gameObject.GetComponent<CarController> ();
-		hearts = Instantiate (prefab, transform.position, Quaternion.Euler (rot)) as GameObject;
+		hearts = Instantiate (prefab, transform.position, Quaternion.Euler (rot));
 		hearts.transform.parent = gameObject.transform;
 		hearts.SetActive (false);
 	}

@@ -45,7 +45,7 @@ public class ExtraMail : MonoBehaviour, IExtra {
 			// Mails are spaced rushW/(count+1) apart and each step adds 8 units of height, so
 			// later mails sit higher.
 			pos = pos + rushDir * rushW / (count + 1)  + new Vector3(0, 8, 0);
-			GameObject mail = Instantiate (prefab, pos + launchVel * Random.Range(-jitter, jitter), Quaternion.Euler (new Vector3 (0, 0, 0))) as GameObject;
+			GameObject mail = Instantiate (prefab, pos + launchVel * Random.Range(-jitter, jitter), Quaternion.Euler (new Vector3 (0, 0, 0)));
 			mail.GetComponent<Rigidbody> ().angularVelocity = new Vector3 (Random.Range (-30, 30), Random.Range (-30, 30), Random.Range (-30, 30));
 			mails.Add (mail);
 		}

@@ -25,7 +25,7 @@ public class ExtraShoot : MonoBehaviour, IExtra {
 		// until it catches up.
 		if (Time.time > shootDate) {
 			// Spawned 16 units ahead at height 2 to clear this car.
-			GameObject cannonBall = Instantiate (prefab, new Vector3(transform.position.x + body.velocity.normalized.x * 16, 2f,  transform.position.z + body.velocity.normalized.z * 16), transform.rotation) as GameObject;
+			GameObject cannonBall = Instantiate (prefab, new Vector3(transform.position.x + body.velocity.normalized.x * 16, 2f,  transform.position.z + body.velocity.normalized.z * 16), transform.rotation);
 			cannonBall.GetComponent<Rigidbody> ().velocity = Quaternion.Euler (0, Random.Range(-30, 30), 0) * body.velocity.normalized * velocity;
 			shootDate = shootDate + shootRate;
 		}

@@ -34,10 +34,10 @@ public class ExtraSleep: MonoBehaviour, IExtra {
 		sphereCollider.radius = radius;
 		sphereCollider.material = physicMaterial;
 		sphereCollider.isTrigger = true;
-		sleep = Instantiate (prefab, transform.position, Quaternion.Euler (-90, 0, 0) * transform.rotation) as GameObject;
+		sleep = Instantiate (prefab, transform.position, Quaternion.Euler (-90, 0, 0) * transform.rotation);
 		sleep.transform.SetParent (gameObject.transform, true);
 		sleep.SetActive (false);
-		bells = Instantiate (prefabBells, transform.position, Quaternion.Euler (-90, 0, 0) * transform.rotation) as GameObject;
+		bells = Instantiate (prefabBells, transform.position, Quaternion.Euler (-90, 0, 0) * transform.rotation);
 		bells.transform.SetParent (gameObject.transform, true);
 		bells.SetActive (false);
 

@@ -16,7 +16,7 @@ public class ExtraStopTraffic : MonoBehaviour, IExtra
 	{
 		// The trigger is added at runtime, so the radius field must be set before Start runs to
 		// take effect.
-		sphereCollider = gameObject.AddComponent<SphereCollider> () as SphereCollider;
+		sphereCollider = gameObject.AddComponent<SphereCollider> ();
 		PhysicMaterial surfaceMaterial = Resources.Load ("PhysicsMaterials/GroundPhysics", typeof(PhysicMaterial)) as PhysicMaterial;
 		sphereCollider.center = new Vector3 (0.0f, 0.0f, 0.0f);
 		sphereCollider.radius = radius;

@@ -82,7 +82,6 @@ public class ExtraStretch : MonoBehaviour, IExtra {
 		back.Stop();
 
 		centerTransform.localScale = new Vector3(100, 100, 100);
-		exhaust.transform.localPosition = new Vector3(0, 0, (0.01f));
 		backTransform.localPosition = new Vector3(0, rootY, 0);
 		backTiresTransform.localPosition = new Vector3(0, rootY, 0);
 		exhaust.transform.localPosition = exhaustPosition;

@@ -26,7 +26,7 @@ public class ExtraTow : MonoBehaviour, IExtra
 
 	void Start()
 	{
-		sphereCollider = gameObject.AddComponent<SphereCollider> () as SphereCollider;
+		sphereCollider = gameObject.AddComponent<SphereCollider> ();
 		PhysicMaterial surfaceMaterial = Resources.Load ("PhysicsMaterials/GroundPhysics", typeof(PhysicMaterial)) as PhysicMaterial;
 		sphereCollider.center = new Vector3 (0.0f, 0.0f, 0.0f);
 		sphereCollider.radius = radius;
@@ -62,9 +62,9 @@ public class ExtraTow : MonoBehaviour, IExtra
 		// per frame that is about 30 frames.
 		if (isTowing  == true && dstShape.radius > 1.0f) {
 			Vector3 p =  dst.transform.position - ray.transform.position;
-			// Converts the x/z direction to a Y angle in degrees, 57.29578 being degrees per
-			// radian; 90 minus it measures from the z axis.
-			float rotation = 90.0f - Mathf.Atan2(p.z, p.x) * 57.29578f;
+			// Converts the x/z direction to a Y angle in degrees; 90 minus it measures from the z
+			// axis.
+			float rotation = 90.0f - Mathf.Atan2(p.z, p.x) * Mathf.Rad2Deg;
 			rayShape.length = p.magnitude;
 			dstShape.radius = Mathf.Max(0.0f, dstShape.radius - 0.1f);
 			ray.transform.rotation = Quaternion.Euler(new Vector3(0.0f, rotation, 0.0f));

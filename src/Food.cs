@@ -22,7 +22,6 @@ public class Food : MonoBehaviour
 
 	void Start()
 	{
-		GameObject theGameController = GameObject.FindWithTag("Controller");
 		body = gameObject.GetComponent<Rigidbody>();
 		stopDate = Time.time + Life;
 	}
@@ -68,7 +67,7 @@ public class Food : MonoBehaviour
 		Debug.Log ("hit" + other.gameObject.tag);
 		if (other.gameObject.CompareTag("Car") == true || other.gameObject.CompareTag("Tree") == true) {
 			// gameController must be set through SetGameController before any collision.
-			GameObject coinPickupEffect = Instantiate(gameController.coinPickupRessource, transform.position + new Vector3(0.0f, 1.0f, 0.0f), Quaternion.Euler(0.0f, this.transform.rotation.eulerAngles.y, 0.0f)) as GameObject;
+			Instantiate(gameController.coinPickupRessource, transform.position + new Vector3(0.0f, 1.0f, 0.0f), Quaternion.Euler(0.0f, this.transform.rotation.eulerAngles.y, 0.0f));
 			SimplePersistent.theSimplePersistent.coinBalance ++;
 			Destroy(gameObject);
 		}

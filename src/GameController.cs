@@ -650,12 +650,12 @@ public class GameController : MonoBehaviour
             // Rush speed shrinks with distance already travelled from the start corner: rushRatio
             // 0 gives 1.5x, 0.5 gives 1x, 1 gives 0.5x. The Min(2, ...) cap only bites once
             // rushRatio goes below -0.5.
-            rushDirection = Mathf.Min(2, 1 - ((rushRatio) - 0.5f) * 1) * rushDirection;
+            rushDirection = Mathf.Min(2, 1 - (rushRatio - 0.5f)) * rushDirection;
             currentCar.GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, 0);
             currentCar.GetComponent<Rigidbody>().velocity = rushDirection;
             currentCar.GetComponent<CarController>().Rush(rushDirection);
 
-            GameObject sound = Instantiate(startPrefab, currentCar.transform.position + new Vector3(0, 1, 0), Quaternion.Euler(-90, currentCar.transform.rotation.eulerAngles.y, 0));
+            Instantiate(startPrefab, currentCar.transform.position + new Vector3(0, 1, 0), Quaternion.Euler(-90, currentCar.transform.rotation.eulerAngles.y, 0));
             AudioSource source = currentCar.GetComponent<AudioSource>();
 
             // The launched car is moved to layer 10, the same layer DelayLaunch gives new cars.
@@ -738,9 +738,7 @@ public class GameController : MonoBehaviour
         arrow.transform.SetParent(currentCar.transform, true);
         GameObject headlight = currentCar.transform.Find("HeadlightOne(Clone)").gameObject;
         headlight.SetActive(isHeadlightActive);
-        float targetVelocity = velocityStart + Mathf.Max(0, carCount - 20) * velocityAcceleration;
-
-        // Start speed grows from the very first car, while the target cruise speed only grows
+        // Start speed grows from the very first car, while the rush speed of a tap only grows
         // after car 20. A car launched late in a run therefore starts faster and then settles back
         // down to its target.
         float startVelocity = velocityStart + carCount * velocityAcceleration;
@@ -752,7 +750,6 @@ public class GameController : MonoBehaviour
         currentCar.GetComponent<CarController>().Launch(currentCar.GetComponent<Rigidbody>().velocity);
         rushSide = side;
         carCount++;
-        float[] distances = new float[4];
         // Sides rotate 0-1-2-3. rushSide keeps the side this car was launched from, so the next
         // tap can rush it along the right lane.
         side = (side + 1) % 4;
@@ -903,7 +900,7 @@ public class GameController : MonoBehaviour
         CounterController.Instance.Event("score", value);
         TotalCounter.Instance.Event("score", value);
         UpdateCoinsText();
-        GameObject clone = Instantiate(scorePrefab, car.transform.position + new Vector3(0, 1, 0), Quaternion.Euler(-90, car.transform.rotation.eulerAngles.y, 0));
+        Instantiate(scorePrefab, car.transform.position + new Vector3(0, 1, 0), Quaternion.Euler(-90, car.transform.rotation.eulerAngles.y, 0));
         audioSource.clip = pointsSound;
         audioSource.Play();
         // The best score is updated live, and also on ties. The best badge appears only above 20

@@ -21,7 +21,7 @@ public class InGameUI : MonoBehaviour {
 
 
 		// Each score creates a new ScoreText instance placed at the car's x and z.
-		var scoreTxt = (GameObject)Instantiate(ScoreText);
+		var scoreTxt = Instantiate(ScoreText);
 		scoreTxt.GetComponent<ScoreText>().SetPosition(inCar.transform.position.x,inCar.transform.position.z);
 		scoreTxt.GetComponent<ScoreText>().SetPoints(points);
 	}

@@ -65,7 +65,7 @@ public class LevelTile : MonoBehaviour
 			} else {
 				state = status.IDLE;
                     // Snaps to the end angle so the tile never stops short on a frame gap.
-                    transform.rotation = Quaternion.Euler((float)rotAngle + 180.0f, 0, 0);
+                    transform.rotation = Quaternion.Euler(rotAngle + 180.0f, 0, 0);
                     sideUp.SetActive(false);
                     GameObject temp = sideUp;
                     sideUp = sideDown;

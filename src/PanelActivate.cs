@@ -18,8 +18,7 @@ public class PanelActivate : MonoBehaviour {
 		int count = root.childCount;
 		for(int i=0; i<count; i++)
 		{
-			var t = root.GetChild(i);
-			GameObject go = t.gameObject;
+			GameObject go = root.GetChild(i).gameObject;
 			if(go.tag == "Panel"){
 				go.SetActive(false);
 			}
@@ -27,7 +26,7 @@ public class PanelActivate : MonoBehaviour {
 
 		// A name that matches no child leaves all panels hidden.
 		if(root.Find(name) != null){
-			(root.Find(name)).gameObject.SetActive(true);
+			root.Find(name).gameObject.SetActive(true);
 		}
 	}
 }

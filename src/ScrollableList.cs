@@ -63,7 +63,6 @@ public class ScrollableList : MonoBehaviour
         });
 
 
-        RectTransform itemCardTransform = itemPrefab.GetComponent<RectTransform>();     
         RectTransform itemTransform = itemPrefab.GetComponent<RectTransform>();
 
         containerRectTransform = gameObject.GetComponent<RectTransform>();
@@ -137,7 +136,7 @@ public class ScrollableList : MonoBehaviour
             }
         }
 
-        containerRectTransform.localPosition =(Vector2)new Vector2(scrollWidth / 2f, 0);
+        containerRectTransform.localPosition = new Vector2(scrollWidth / 2f, 0);
     }
 
     public void SelectableActivate()

@@ -43,7 +43,6 @@ public class ScrollableListLevels : MonoBehaviour {
     {
         // Every level gets a card, so a card's index is the same as its level index.
         itemCount = SimplePersistent.theSimplePersistent.levels.Count;
-        RectTransform itemCardTransform = itemPrefab.GetComponent<RectTransform>();
 
         RectTransform itemTransform = itemPrefab.GetComponent<RectTransform>();
 
@@ -107,7 +106,7 @@ public class ScrollableListLevels : MonoBehaviour {
             rectTransform.offsetMax = new Vector2(x_pos, y_pos);
         }
 
-        container.localPosition =(Vector2) new Vector2(scrollWidth/ 2f, 0);
+        container.localPosition = new Vector2(scrollWidth/ 2f, 0);
 
     }
 

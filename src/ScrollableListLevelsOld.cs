@@ -39,7 +39,6 @@ public class ScrollableListLevelsOld : MonoBehaviour
     void BuildList()
     {
         itemCount = SimplePersistent.theSimplePersistent.levels.Count;
-        RectTransform itemCardTransform = itemPrefab.GetComponent<RectTransform>();
 
         RectTransform itemTransform = itemPrefab.GetComponent<RectTransform>();
 
@@ -102,7 +101,7 @@ public class ScrollableListLevelsOld : MonoBehaviour
             rectTransform.offsetMax = new Vector2(x_pos, y_pos);
         }
 
-        container.localPosition =(Vector2) new Vector2(scrollWidth/ 2f, 0);
+        container.localPosition = new Vector2(scrollWidth/ 2f, 0);
 
     }
 

@@ -47,9 +47,9 @@ public class Tutorial : MonoBehaviour {
         {
             for (int i=1;i<carCount;i++)
             {
-                if (!SimplePersistent.theSimplePersistent.doneTutos.Contains("LaunchCar" + i + "" ))
+                if (!SimplePersistent.theSimplePersistent.doneTutos.Contains("LaunchCar" + i))
                 {
-                    SimplePersistent.theSimplePersistent.doneTutos.Add("LaunchCar" + i + "", "done");
+                    SimplePersistent.theSimplePersistent.doneTutos.Add("LaunchCar" + i, "done");
                 }
             }
         }
@@ -95,7 +95,7 @@ public class Tutorial : MonoBehaviour {
     void Update () {
         if (carCount <= 4 && currentCar!=null)
         {
-            if (!SimplePersistent.theSimplePersistent.doneTutos.Contains("LaunchCar" + carCount + ""))
+            if (!SimplePersistent.theSimplePersistent.doneTutos.Contains("LaunchCar" + carCount))
             {
                 // Car 1 triggers once past x = 0, car 2 below z = 0, car 3 above z = 0 and car 4
                 // below x = 0; the hint then keeps time frozen until the next GameLaunch.
