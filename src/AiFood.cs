@@ -8,10 +8,10 @@ public class AiFood : MonoBehaviour {
 
 	void Start () {
 		sphereCollider = this.gameObject.AddComponent<SphereCollider>();
-		PhysicMaterial mTheMaterial = Resources.Load ("PhysicsMaterials/GroundPhysics", typeof(PhysicMaterial)) as PhysicMaterial;
+		PhysicMaterial physicMaterial = Resources.Load ("PhysicsMaterials/GroundPhysics", typeof(PhysicMaterial)) as PhysicMaterial;
 		sphereCollider.center = new Vector3(0, 0, 0);
 		sphereCollider.radius = radius;
-		sphereCollider.material = mTheMaterial;
+		sphereCollider.material = physicMaterial;
 		sphereCollider.isTrigger = true;
 		
 		gameController = GameObject.Find("Controller").GetComponent<GameController>();

@@ -15,24 +15,24 @@ public class AiZigzagCross : MonoBehaviour {
 	}
 
 	void Update() {
-		// Global clock, so every zigzag car swings in step; e.g. at Time.time 8.7, ccc is 2.7 and
-		// the car turns -90 degrees.
-		float ccc = Time.time % 6;
+		// Global clock, so every zigzag car swings in step; e.g. at Time.time 8.7, cycleTime is 2.7
+		// and the car turns -90 degrees.
+		float cycleTime = Time.time % 6;
 		if (carController.GetState () == CarController.STATE_OK) {
 
 			// Each half-second side step is undone by the opposite one, so the path stays centred
 			// on the rush line.
-			if (ccc < 2) {// this pattern repeats every 6 sec
+			if (cycleTime < 2) {// this pattern repeats every 6 sec
 				body.velocity = carController.GetRushVector ();
-			} else if (ccc < 2.5) {
+			} else if (cycleTime < 2.5) {
 				body.velocity = (Quaternion.Euler (0, 90, 0) * carController.GetRushVector ());
-			} else if (ccc < 3) {
+			} else if (cycleTime < 3) {
 				body.velocity = (Quaternion.Euler (0, -90, 0) * carController.GetRushVector ());
-			} else if (ccc < 5) {
+			} else if (cycleTime < 5) {
 				body.velocity = carController.GetRushVector();
-			} else if (ccc < 5.5) {
+			} else if (cycleTime < 5.5) {
 				body.velocity = (Quaternion.Euler (0, -90, 0) * carController.GetRushVector ());
-			} else if (ccc < 6) {
+			} else if (cycleTime < 6) {
 				body.velocity = (Quaternion.Euler (0, 90, 0) * carController.GetRushVector ());
 			}
 		}

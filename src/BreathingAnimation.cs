@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class BreathingAnimation : MonoBehaviour {
-    int fc = 0;
+    int frameCount = 0;
 
     public float scale = 1;
     public float cycle = 1;
@@ -12,9 +12,9 @@ public class BreathingAnimation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        fc++;
+        frameCount++;
         float periodInFrames = 60 * cycle;
-        float v = scale + Mathf.Min(fc % periodInFrames, periodInFrames - fc % periodInFrames) / periodInFrames;
+        float v = scale + Mathf.Min(frameCount % periodInFrames, periodInFrames - frameCount % periodInFrames) / periodInFrames;
         gameObject.GetComponent<RectTransform>().transform.localScale = new Vector3(v,v,v);
     }
 }

@@ -92,7 +92,7 @@ public class CarController : MonoBehaviour, IObjectHistory {
 		b.angularDrag = 0;
 
 		// Add a collider
-		PhysicMaterial mTheMaterial = Resources.Load ("PhysicsMaterials/GroundPhysics", typeof(PhysicMaterial)) as PhysicMaterial;
+		PhysicMaterial physicMaterial = Resources.Load ("PhysicsMaterials/GroundPhysics", typeof(PhysicMaterial)) as PhysicMaterial;
 
 		Exhaust = Instantiate (exhaustRessource);
 		Exhaust.transform.SetParent(gameObject.transform, false);
@@ -122,7 +122,7 @@ public class CarController : MonoBehaviour, IObjectHistory {
 		s.x *= 0.5f;
 		s.z *= 0.5f;
 		colliderBody.size = s;
-		colliderBody.material = mTheMaterial;
+		colliderBody.material = physicMaterial;
 		colliderBody.isTrigger = false;
 	} // Build
 
@@ -459,9 +459,9 @@ public class CarController : MonoBehaviour, IObjectHistory {
 				GetComponent<Rigidbody> ().angularVelocity = new Vector3 (0.5f + 2f * Random.value, 0.5f + 2f * Random.value, 0.5f + 2f * Random.value);
 
 				// Turn off the light
-				GameObject Headlight = transform.Find ("HeadlightOne(Clone)").gameObject;
-				if (Headlight) {
-					Headlight.SetActive (false);
+				GameObject headlight = transform.Find ("HeadlightOne(Clone)").gameObject;
+				if (headlight) {
+					headlight.SetActive (false);
 				}
 
 				// Blast

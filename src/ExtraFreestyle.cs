@@ -6,7 +6,7 @@ public class ExtraFreestyle : MonoBehaviour, IExtra {
 	private float nextDate;
 	public GameObject prefab;
 	private GameObject sparks;
-	private int fig;
+	private int trick;
 
 	void Start() {
 		body = gameObject.GetComponent<Rigidbody> ();
@@ -29,19 +29,19 @@ public class ExtraFreestyle : MonoBehaviour, IExtra {
 	}
 
 	private void NewTrick() {
-		int f;
+		int next;
 		do {
 			// Range with int bounds excludes 4, so tricks 0 to 3 are drawn; the loop never repeats
 			// the previous trick.
-			f = UnityEngine.Random.Range (0, 4);
-		} while(f == fig);
-		fig = f;
+			next = UnityEngine.Random.Range (0, 4);
+		} while(next == trick);
+		trick = next;
 		sparks.SetActive (true);
 		// Constraints are cleared first so each trick starts from unfrozen rotation.
 		body.constraints = RigidbodyConstraints.None;
 		// don't forget to inc y to avoid touching the ground
 		transform.position = transform.position + new Vector3 (0, 4, 0);
-		switch (fig) {
+		switch (trick) {
 			case 0:// rotation on z
 				GetComponent<Transform> ().eulerAngles = new Vector3 (0f, transform.rotation.eulerAngles.y, 45f);
 				body.constraints = RigidbodyConstraints.FreezeRotationZ;

@@ -16,8 +16,8 @@ public class FogPopper : MonoBehaviour
             CounterController.Instance.EventHistory(carController.History);
             
             // The puff appears 2 units above the popper.
-            GameObject x = Instantiate(puff);
-            x.transform.position = transform.position + new Vector3(0f, 2f, 0f);
+            GameObject puffClone = Instantiate(puff);
+            puffClone.transform.position = transform.position + new Vector3(0f, 2f, 0f);
         }
     }
 }

@@ -115,7 +115,7 @@ public class GameController : MonoBehaviour
     private float[] rushTransformRotations;
     private int crossScore;
     private int scoreDisplay;
-    private int scoreFc;
+    private int scoreFrameCount;
     private int scoreNextFx;
     public GameObject best;
     public GameObject emphasis;
@@ -255,10 +255,10 @@ public class GameController : MonoBehaviour
         }
 
         levels = new Dictionary<string, GameObject>();
-        GameObject obj = GameObject.Find("Levels");
+        GameObject levelsObject = GameObject.Find("Levels");
         for (int i = 0; i < levelDescs.Length; i++)
         {
-            levels.Add(levelDescs[i].name, obj.transform.Find(levelDescs[i].name).gameObject);
+            levels.Add(levelDescs[i].name, levelsObject.transform.Find(levelDescs[i].name).gameObject);
         }
         // The warm-up level is left out of the deck, so NextLevel never draws it again.
         foreach (var level in levelDescs)
@@ -858,7 +858,7 @@ public class GameController : MonoBehaviour
     {
         // Advances on every other frame only. The displayed score counts up by one each time until
         // it reaches the real score.
-        if (scoreFc++ % 2 == 0)
+        if (scoreFrameCount++ % 2 == 0)
         {
             if (scoreDisplay < score)
             {

@@ -28,10 +28,10 @@ public class ScoreText : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float d=gameObject.transform.position.y;
+        float height=gameObject.transform.position.y;
         // Rises one unit per frame rather than per second, so a pop-up starting at height 0 is
         // destroyed after about 61 frames.
-        gameObject.transform.position = new Vector3(x,d+1, z);
+        gameObject.transform.position = new Vector3(x,height+1, z);
 
         if (gameObject.GetComponent<Transform>().position.y>60)
         {

@@ -77,10 +77,10 @@ public class ScrollableList : MonoBehaviour
 
         // Ceiling division: 7 non-boss cars with rowCount 3 gives 3 columns, so the content is 3
         // card widths wide.
-        int rowcount = itemCount / rowCount;
-        if (itemCount % rowCount > 0) rowcount++;
+        int columns = itemCount / rowCount;
+        if (itemCount % rowCount > 0) columns++;
 
-        float scrollWidth = itemWidth * rowcount;
+        float scrollWidth = itemWidth * columns;
         // The offsets are symmetric around the anchors, so the content grows equally to the left
         // and to the right.
         containerRectTransform.offsetMin = new Vector2(-scrollWidth / 2f, containerRectTransform.offsetMin.y);

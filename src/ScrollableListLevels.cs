@@ -55,10 +55,10 @@ public class ScrollableListLevels : MonoBehaviour {
         float itemWidth = itemTransform.rect.width * itemScale;
         
         // Ceiling division: 10 levels with rowCount 3 gives 4 columns of content width.
-        int rowcount = itemCount / rowCount;
-        if (itemCount % rowCount > 0) rowcount++;
+        int columns = itemCount / rowCount;
+        if (itemCount % rowCount > 0) columns++;
         
-        float scrollWidth = itemWidth * rowcount;
+        float scrollWidth = itemWidth * columns;
 
         //Set the mask parameters
         container.offsetMin = new Vector2(-scrollWidth / 2f, container.offsetMin.y);

@@ -53,10 +53,10 @@ public class ScrollableListLevelsOld : MonoBehaviour
         
         float scrollWidth=0;
         // Rounds up: 5 levels with rowCount 2 gives 3 columns.
-        int rowcount=itemCount/rowCount;
-        if(itemCount%rowCount>0) rowcount++;
+        int columns=itemCount/rowCount;
+        if(itemCount%rowCount>0) columns++;
         
-        scrollWidth = itemWidth * rowcount;
+        scrollWidth = itemWidth * columns;
         
         container.offsetMin = new Vector2(-scrollWidth / 2f, container.offsetMin.y);
         container.offsetMax = new Vector2(scrollWidth / 2f, container.offsetMax.y);

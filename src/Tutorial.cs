@@ -24,7 +24,7 @@ public class Tutorial : MonoBehaviour {
     /// <summary>
     /// Frames left during which the panel stays over the pickup.
     /// </summary>
-    int fc;
+    int framesLeft;
     // Use this for initialization
     void Start () {
 		
@@ -60,7 +60,7 @@ public class Tutorial : MonoBehaviour {
         if (!SimplePersistent.theSimplePersistent.doneTutos.Contains(powerUp.tag))
         {
             this.powerUp = powerUp;
-            fc = 300;
+            framesLeft = 300;
             if (powerUp.tag == "Points")
             {
                 tutorialPanel.SetActive(true);
@@ -112,13 +112,13 @@ public class Tutorial : MonoBehaviour {
                 }
             }
         }
-        else if(fc>0 &&powerUp!=null)
+        else if(framesLeft>0 &&powerUp!=null)
         {
-            // Counts frames, not seconds: fc starts at 300, and the panel tracks the pickup 8
-            // units plus half the panel's height above it.
-            fc-=1;
+            // Counts frames, not seconds: framesLeft starts at 300, and the panel tracks the pickup
+            // 8 units plus half the panel's height above it.
+            framesLeft-=1;
             tutorialPanel.transform.position = new Vector3(powerUp.transform.position.x,powerUp.transform.position.y+ 8+(tutorialPanel.GetComponent<RectTransform>().rect.height*0.5f), powerUp.transform.position.z);
-            if(fc <= 0)
+            if(framesLeft <= 0)
             {
                 tutoText.SetActive(false);
                 powerUp = null;
