@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-/// <summary>Car behaviours carried by the CarRed prefab (C1-C29), played through the example's scene.</summary>
+/// <summary>Car behaviours carried by the CarRed prefab, played through the example's scene.</summary>
 public partial class CarBehaviourTests
 {
     static GameObject Part(GameObject parent, string name, params Type[] types) => GameScene.Make(name, parent.transform, types);
@@ -100,7 +100,7 @@ public partial class CarBehaviourTests
 
     static GameObject Food() => Asset("Pizza", typeof(Rigidbody), typeof(BoxCollider), typeof(Food));
 
-    // C1: delay after the rush the car turns one full circle over duration, at half speed, with flashes.
+    // Delay after the rush the car turns one full circle over duration, at half speed, with flashes.
     [Fact]
     public void ExtraCirclesTurnsOneCircleAtHalfSpeed()
     {
@@ -120,7 +120,7 @@ public partial class CarBehaviourTests
         Assert.True(Fx(car).isPlaying);
     }
 
-    // C2: the drunk car swings amplitude degrees to one side, then to the other after interval.
+    // The drunk car swings amplitude degrees to one side, then to the other after interval.
     [Fact]
     public void ExtraDrunkSwingsFromSideToSide()
     {
@@ -134,7 +134,7 @@ public partial class CarBehaviourTests
         Assert.True(Vector3.Cross(rush, V(car)).y * side < 0);
     }
 
-    // C3: the nozzle waters a fire ahead: +10, the fire dies (collider off, dry soon) and the car drives through.
+    // The nozzle waters a fire ahead: +10, the fire dies (collider off, dry soon) and the car drives through.
     [Fact]
     public void ExtraFireWatersTheFire()
     {
@@ -152,7 +152,7 @@ public partial class CarBehaviourTests
         Assert.True(fire.IsDry);
     }
 
-    // C4: a car enters the pizza car's radius: a pizza flies to it (+1 coin when it lands) and the car squashes.
+    // A car enters the pizza car's radius: a pizza flies to it (+1 coin when it lands) and the car squashes.
     [Fact]
     public void ExtraFoodThrowsPizzaForACoin()
     {
@@ -165,7 +165,7 @@ public partial class CarBehaviourTests
         Assert.NotNull(GameObject.Find("CollisionCoins(Clone)"));
     }
 
-    // C5: each trick lifts the car by 4 and tilts it 45 degrees, with sparks.
+    // Each trick lifts the car by 4 and tilts it 45 degrees, with sparks.
     [Fact]
     public void ExtraFreestyleTiltsTheCar()
     {
@@ -176,7 +176,7 @@ public partial class CarBehaviourTests
         Assert.NotEqual(RigidbodyConstraints.None, car.GetComponent<Rigidbody>().constraints);
     }
 
-    // C6: a car ahead: the car jumps over it with a puff.
+    // A car ahead: the car jumps over it with a puff.
     [Fact]
     public void ExtraJumpHopsOverACar() => HopsOverACar(p => p.AddComponent<ExtraJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));
 
@@ -204,7 +204,7 @@ public partial class CarBehaviourTests
         return (love, lover);
     }
 
-    // C7: a rushing car near the love car bends toward it at the same speed; hearts show.
+    // A rushing car near the love car bends toward it at the same speed; hearts show.
     [Fact]
     public void ExtraLoveBendsALoverTowardTheCar()
     {
@@ -213,7 +213,7 @@ public partial class CarBehaviourTests
         Assert.True(love.transform.Find("Love/Hearts(Clone)").gameObject.activeSelf);
     }
 
-    // C8: mails are dropped along the rush; the car chases them, +4 each.
+    // Mails are dropped along the rush; the car chases them, +4 each.
     [Fact]
     public void ExtraMailChasesMails()
     {
@@ -225,7 +225,7 @@ public partial class CarBehaviourTests
         Assert.Equal(4 * (4 - mails()), Play.Game.score - (car.transform.position.z < -31 ? 1 : 0));
     }
 
-    // C9: a polluting car launches without its exhaust.
+    // A polluting car launches without its exhaust.
     [Fact]
     public void ExtraPolluteHidesTheExhaust()
     {
@@ -233,7 +233,7 @@ public partial class CarBehaviourTests
         Assert.False(Play.CurrentCar().Exhaust.activeSelf);
     }
 
-    // C10: the car shoots a cannon ball every 0.5 s, 16 ahead, at 80 within 30 degrees of its heading.
+    // The car shoots a cannon ball every 0.5 s, 16 ahead, at 80 within 30 degrees of its heading.
     [Fact]
     public void ExtraShootFiresCannonBalls()
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 public class DeckTests
 {
-    // M24: every card is drawn once, then the discards are reshuffled into a new round.
+    // Every card is drawn once, then the discards are reshuffled into a new round.
     [Fact]
     public void DrawsEveryCardOnceThenReshuffles()
     {

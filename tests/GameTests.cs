@@ -10,7 +10,6 @@ public class GameTests
     static GameController Game => Play.Game;
     static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
-    // G1
     [Fact]
     public void StartUpLoadsDefaultsAndShowsTheLastLevel()
     {
@@ -24,7 +23,6 @@ public class GameTests
         Assert.True(Game.IsGameOver);
     }
 
-    // G2
     [Fact]
     public void PlayLaunchesTheFirstCarFromSideZero()
     {
@@ -38,7 +36,6 @@ public class GameTests
         Assert.Equal(car.transform, GameObject.Find("ArrowZero(Clone)").transform.parent);
     }
 
-    // G3
     [Fact]
     public void TapRushesTheCarAndLaunchesTheNextOneOrIsRefusedNearTheStart()
     {
@@ -59,7 +56,6 @@ public class GameTests
         Assert.True(second.GetComponent<Rigidbody>().velocity.x > 20);
     }
 
-    // G4
     [Fact]
     public void ACarPassingAScoreWallScores()
     {
@@ -74,7 +70,7 @@ public class GameTests
         Assert.True(Game.audioSource.isPlaying);
     }
 
-    // G4: the best score follows the score live, and its badge shows only above 20.
+    // The best score follows the score live, and its badge shows only above 20.
     [Fact]
     public void BestBadgeShowsOnlyAboveTwenty()
     {
@@ -87,7 +83,6 @@ public class GameTests
         Assert.Equal(21, SimplePersistent.theSimplePersistent.levels[0].bestScore);
     }
 
-    // G5
     [Fact]
     public void CarsMeetingEndTheRun()
     {
@@ -108,7 +103,6 @@ public class GameTests
         Assert.InRange(Time.timeScale, 0.04f, 0.051f);
     }
 
-    // G6
     [Fact]
     public void BossesLaunchInTheirWindowThenTheCupAppears()
     {
@@ -126,7 +120,7 @@ public class GameTests
         Assert.Null(GameObject.Find("BossWarning"));
     }
 
-    // G6: a car touching the boss cup scores its value and the cup goes.
+    // A car touching the boss cup scores its value and the cup goes.
     [Fact]
     public void TheBossCupPaysItsValue()
     {
@@ -139,7 +133,7 @@ public class GameTests
         Assert.False(cup.activeSelf);
     }
 
-    // G4: a car running into the coin power-up collects it: coins, a coin event, and the coin jumps away.
+    // A car running into the coin power-up collects it: coins, a coin event, and the coin jumps away.
     [Fact]
     public void ACarCollectsTheCoin()
     {
@@ -153,7 +147,6 @@ public class GameTests
         Assert.True(coin.transform.position.y > 20);
     }
 
-    // G7
     [Fact]
     public void PauseFreezesPlayAndResumeGoesOn()
     {
@@ -170,7 +163,7 @@ public class GameTests
         Assert.True(car.transform.position.x > at.x + 10);
     }
 
-    // G8: the ad network's stand-in never has an ad, so there is no revive.
+    // The ad network's stand-in never has an ad, so there is no revive.
     [Fact]
     public void ReviveIsRefusedWithoutAnAd()
     {
@@ -182,7 +175,7 @@ public class GameTests
         Assert.True(Game.IsGameOver);
     }
 
-    // G8: with an ad ready and watched, the run goes on with the kept score, once.
+    // With an ad ready and watched, the run goes on with the kept score, once.
     [Fact]
     public void ReviveThroughAnAdKeepsTheScore()
     {
@@ -202,7 +195,6 @@ public class GameTests
         Assert.False(Game.revivePanel.activeSelf);
     }
 
-    // G9
     [Fact]
     public void RemixDrawsTheNextLevelWhenNoCarIsLeft()
     {
@@ -218,7 +210,7 @@ public class GameTests
         Assert.Single(GameObject.Find("Levels").GetComponentsInChildren<Level>(), l => l.gameObject.activeSelf);
     }
 
-    // G10: an expired rented car leaves the pool, also when an expired rented level falls back at the same Reset.
+    // An expired rented car leaves the pool, also when an expired rented level falls back at the same Reset.
     [Fact]
     public void ExpiredRentalsLeaveThePoolOnReset()
     {
@@ -245,7 +237,6 @@ public class GameTests
         Assert.True(Play.Until(() => Play.Cars().Length == 0, 5));
     }
 
-    // G11
     [Fact]
     public void CarsLeavingTheGroundOrTakenAreRecycled()
     {
@@ -276,7 +267,7 @@ public class GameTests
         Assert.Equal(CarController.STATE_ABDUCTED, car.GetState());
     }
 
-    // G12: the new level rises, the old one sinks and hides; a dark level lights the headlights;
+    // The new level rises, the old one sinks and hides; a dark level lights the headlights;
     // in the default story mode a threat comes each time the score passes the next threshold.
     [Fact]
     public void LevelChangeSwapsLevelsAndAddsThreatsWithTheScore()
@@ -302,7 +293,7 @@ public class GameTests
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Fog>().Length);
     }
 
-    // G13: a banana skids the car, which gets its rush speed back after the skid; a jump lands
+    // A banana skids the car, which gets its rush speed back after the skid; a jump lands
     // with a puff.
     [Fact]
     public void CarEventsSkidAndLand()

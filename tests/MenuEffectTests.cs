@@ -11,7 +11,7 @@ public class MenuEffectTests
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
 
-    // M17: the first car's tap hint freezes time until the next launch; power-up hints show once.
+    // The first car's tap hint freezes time until the next launch; power-up hints show once.
     [Fact]
     public void TutorialHintsFreezeTimeUntilTheTap()
     {
@@ -33,7 +33,7 @@ public class MenuEffectTests
         Assert.False(tutorial.tutoText.activeSelf);
     }
 
-    // M17: a done hint is not shown again.
+    // A done hint is not shown again.
     [Fact]
     public void DoneTutorialHintsStayDone()
     {
@@ -44,7 +44,6 @@ public class MenuEffectTests
         Assert.Null(GameObject.Find("Hand"));
     }
 
-    // M18
     [Fact]
     public void ShareSendsTheScoreAndScreenshotToAndroid()
     {
@@ -71,7 +70,6 @@ public class MenuEffectTests
         Assert.Contains("5!! points! Can you beat me?", log);
     }
 
-    // M19
     [Fact]
     public void SplashScreenshotIsSavedOnceAfterFourSeconds()
     {
@@ -86,7 +84,7 @@ public class MenuEffectTests
         Assert.False(File.Exists(Data("BackgroundSplashFull.png")));
     }
 
-    // M20: the scene's recorder records from Restart and saves LastGif after a crash, also one among the tutorial's first four cars.
+    // The scene's recorder records from Restart and saves LastGif after a crash, also one among the tutorial's first four cars.
     [Fact]
     public void GifRecordsFromRestartAndIsSavedAfterTheCrash()
     {
@@ -97,7 +95,6 @@ public class MenuEffectTests
         Assert.True(new FileInfo(Data("LastGif.gif")).Length > 1000);
     }
 
-    // M21
     [Fact]
     public void MenuClicksAreLogged()
     {
@@ -111,7 +108,7 @@ public class MenuEffectTests
         return GameScene.Make(typeof(T).Name, null, typeof(RectTransform), typeof(T));
     }
 
-    // M22: UI motion.
+    // UI motion.
     [Fact]
     public void UiElementsMove()
     {
@@ -138,7 +135,7 @@ public class MenuEffectTests
         Assert.False(panel.gameObject.activeSelf);
     }
 
-    // M22: effects on objects.
+    // Effects on objects.
     [Fact]
     public void EffectsMoveAndExpire()
     {
@@ -173,7 +170,6 @@ public class MenuEffectTests
         Assert.True(puff == null);
     }
 
-    // M25
     [Fact]
     public void CubeSpawnerDropsCubesThatTheKillerDestroys()
     {

@@ -27,7 +27,6 @@ public class MenuTests
         Engine.Frame();
     }
 
-    // M1
     [Fact]
     public void CarShopListsOneCardPerNonBossCarInColumns()
     {
@@ -49,7 +48,6 @@ public class MenuTests
         Assert.Equal(11, UnityEngine.Object.FindObjectsOfType<Card>().Length);
     }
 
-    // M2
     [Fact]
     public void CardToggleSwitchesAnOwnedCarAndStoresIt()
     {
@@ -72,7 +70,6 @@ public class MenuTests
         Assert.Equal("Mini", P.carSequence[0]);
     }
 
-    // M3
     [Fact]
     public void BuyingACarAsksThenPaysOrRefuses()
     {
@@ -105,7 +102,7 @@ public class MenuTests
         Assert.False(P.cars[2].owned);
     }
 
-    // M4: behind the ad check, with no ad ready nothing changes.
+    // Behind the ad check, with no ad ready nothing changes.
     [Fact]
     public void RentingACarIsRefusedWithoutAnAd()
     {
@@ -117,7 +114,7 @@ public class MenuTests
         Assert.DoesNotContain("Mini", P.carSequence);
     }
 
-    // M4: with an ad the car is rented, counts down, and locks again at the end, also once stored and started again.
+    // With an ad the car is rented, counts down, and locks again at the end, also once stored and started again.
     [Fact]
     public void RentedCarCountsDownThenLocksAgain()
     {
@@ -149,7 +146,6 @@ public class MenuTests
         Assert.DoesNotContain("Mini", P.carSequence);
     }
 
-    // M5
     [Fact]
     public void CarSequenceShowsOneIconPerEntry()
     {
@@ -164,7 +160,6 @@ public class MenuTests
         Assert.Equal("IconCarRedActive", content.GetChild(1).Find("Image").GetComponent<Image>().sprite.name);
     }
 
-    // M6
     [Fact]
     public void LevelCardSelectsAnOwnedLevel()
     {
@@ -185,7 +180,6 @@ public class MenuTests
         Assert.Equal(P.levels.Count, UnityEngine.Object.FindObjectsOfType<CardLevel>().Length);
     }
 
-    // M7
     [Fact]
     public void BuyingALevelAsksThenPaysOrRefuses()
     {
@@ -211,7 +205,7 @@ public class MenuTests
         Assert.False(P.levels[2].owned);
     }
 
-    // M7: renting a level, behind the ad check.
+    // Renting a level, behind the ad check.
     [Fact]
     public void RentingALevelNeedsAnAdThenCountsDownAndEnds()
     {
@@ -238,7 +232,6 @@ public class MenuTests
         Assert.NotNull(Find(LevelCard(2) + "/Lock"));
     }
 
-    // M8
     [Fact]
     public void OldLevelListShowsInfoAndSelectsOwnedLevels()
     {
@@ -277,7 +270,7 @@ public class MenuTests
 
     static void ShowGameOverPanel() => Find("GameCanvas").GetComponent<PanelActivate>().ActivatePanel("GameOverPanel");
 
-    // M9: offered only when no mission is active and a level is affordable.
+    // Offered only when no mission is active and a level is affordable.
     [Fact]
     public void EngageNewLevelOffersTheFirstAffordableLevel()
     {
@@ -304,7 +297,6 @@ public class MenuTests
         }
     }
 
-    // M10
     [Fact]
     public void LevelsBadgeShowsBuyWhenALevelIsAffordable()
     {
@@ -316,7 +308,7 @@ public class MenuTests
         Assert.NotNull(Find("LevelsPanel"));
     }
 
-    // M10: behind the ad check.
+    // Behind the ad check.
     [Fact]
     public void BuyPanelShowsNotAvailableOnlyWithoutVideo()
     {
@@ -330,7 +322,6 @@ public class MenuTests
         Assert.Null(Find("NotAvailablePanel"));
     }
 
-    // M11
     [Fact]
     public void MissionProgressShowsAndPaysWhenDone()
     {
@@ -374,7 +365,6 @@ public class MenuTests
         }
     }
 
-    // M12
     [Fact]
     public void MenuButtonsSwitchPanels()
     {
@@ -395,7 +385,6 @@ public class MenuTests
         Assert.NotNull(Find("CarsPanel"));
     }
 
-    // M13
     [Fact]
     public void ParamsPanelTunesSpeeds()
     {
@@ -429,7 +418,6 @@ public class MenuTests
         }
     }
 
-    // M14
     [Fact]
     public void SoundTogglesAreStoredAndSetTheMixer()
     {
@@ -460,7 +448,6 @@ public class MenuTests
         Assert.False(P.musicOn || P.fxOn);
     }
 
-    // M15
     [Fact]
     public void TextsFollowTheDeviceLanguage()
     {
@@ -495,7 +482,6 @@ public class MenuTests
         }
     }
 
-    // M16
     [Fact]
     public void TipsCycleThroughTheLevelsTips()
     {

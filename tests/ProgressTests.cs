@@ -4,7 +4,7 @@ using Xunit;
 
 public class ProgressTests
 {
-    // M23: a stored progress comes back on the next start.
+    // A stored progress comes back on the next start.
     [Fact]
     public void StoredProgressLoadsBack()
     {
@@ -20,7 +20,7 @@ public class ProgressTests
         Assert.Equal(9, SimplePersistent.theSimplePersistent.carSequence.Count);
     }
 
-    // M23: a damaged file falls back to the defaults.
+    // A damaged file falls back to the defaults.
     [Fact]
     public void DamagedFileFallsBackToDefaults()
     {
@@ -32,7 +32,7 @@ public class ProgressTests
         Assert.True(progress.cars.Find(c => c.name == "CarRed").owned);
     }
 
-    // M23: Reset(coins) starts over; adding and removing keep nine entries with CarRed filling.
+    // Reset(coins) starts over; adding and removing keep nine entries with CarRed filling.
     [Fact]
     public void ResetAndCarSequenceKeepNineEntries()
     {
@@ -49,7 +49,7 @@ public class ProgressTests
         Assert.DoesNotContain("Mini", progress.carSequence);
     }
 
-    // M23: TotalCounter stores its values and loads them back.
+    // TotalCounter stores its values and loads them back.
     [Fact]
     public void TotalCounterRoundTrip()
     {

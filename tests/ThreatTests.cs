@@ -54,7 +54,7 @@ public class ThreatTests
     /// <summary>The signed turn about y, in degrees, from one heading to the other.</summary>
     static float Turn(Vector3 from, Vector3 to) => Mathf.Sign(Vector3.Cross(from, to).y) * Vector3.Angle(from, to);
 
-    // L1: a car touching the cloud pops it; a cloud left alone drifts and turns back at the field's edges.
+    // A car touching the cloud pops it; a cloud left alone drifts and turns back at the field's edges.
     [Fact]
     public void FogDriftsInsideTheFieldAndPopsOnACar()
     {
@@ -87,7 +87,7 @@ public class ThreatTests
         Assert.True(turned);
     }
 
-    // L2: ice skids a slowable car (the direction alternates from one patch to the next) and melts.
+    // Ice skids a slowable car (the direction alternates from one patch to the next) and melts.
     [Fact]
     public void IceSkidsCarsToAlternateSides()
     {
@@ -112,7 +112,7 @@ public class ThreatTests
         Assert.True(skid.Completed);
     }
 
-    // L3: mud cuts a car to 30% of its speed and gives its rush speed back as it leaves.
+    // Mud cuts a car to 30% of its speed and gives its rush speed back as it leaves.
     [Fact]
     public void MudSlowsACarThenGivesBackItsRushSpeed()
     {
@@ -130,7 +130,7 @@ public class ThreatTests
         Assert.Equal(rush, body.velocity.magnitude, 1);
     }
 
-    // L4: love draws a car toward its centre; the car touching the switch sends it up and resets it.
+    // Love draws a car toward its centre; the car touching the switch sends it up and resets it.
     [Fact]
     public void LoveAttractsACarAndItsSwitchResetsIt()
     {
@@ -168,7 +168,7 @@ public class ThreatTests
         Assert.InRange(zone.transform.position.y, 2, 35);
     }
 
-    // L5: wind pushes a car sideways while it is inside, then gives back its rush speed.
+    // Wind pushes a car sideways while it is inside, then gives back its rush speed.
     [Fact]
     public void WindPushesACarSideways()
     {
@@ -185,7 +185,7 @@ public class ThreatTests
         Assert.Equal(rush.x, body.velocity.x, 1);
     }
 
-    // L6: the speaker, once grown, sends a rushing car back and is used up.
+    // The speaker, once grown, sends a rushing car back and is used up.
     [Fact]
     public void SpeakerSendsACarBack()
     {
@@ -200,7 +200,7 @@ public class ThreatTests
         Assert.True(Play.Until(() => speaker == null, 1));
     }
 
-    // L7: a grown pod moves a car to its pair once, then the pair is gone.
+    // A grown pod moves a car to its pair once, then the pair is gone.
     [Fact]
     public void TeleportPodMovesACarToItsPair()
     {
@@ -217,7 +217,7 @@ public class ThreatTests
         Assert.True(Play.Until(() => pair == null, 2));
     }
 
-    // L8: the meteor lands and stays; a car passing beside it makes it vaporize.
+    // The meteor lands and stays; a car passing beside it makes it vaporize.
     [Fact]
     public void FallingCrossLandsAndVaporizesAfterACarPasses()
     {
@@ -238,7 +238,7 @@ public class ThreatTests
         Assert.Equal(CarController.STATE_OK, car.GetState());
     }
 
-    // L9: a car hitting a banana skids and the banana disappears.
+    // A car hitting a banana skids and the banana disappears.
     [Fact]
     public void BananaSkidsACarAndDisappears()
     {
@@ -253,7 +253,7 @@ public class ThreatTests
         Assert.Equal(CarController.STATE_BANANA, car.GetState());
     }
 
-    // L10: the ground builds its tile grid; tiles flip to show each group's material, then flip again.
+    // The ground builds its tile grid; tiles flip to show each group's material, then flip again.
     [Fact]
     public void LevelGroundBuildsTilesThatFlipToNewMaterials()
     {
@@ -279,7 +279,7 @@ public class ThreatTests
         Assert.Equal(90, corner.eulerAngles.x, 1);
     }
 
-    // L11: the breakout wall holds 99 bricks and a car knocks one out.
+    // The breakout wall holds 99 bricks and a car knocks one out.
     [Fact]
     public void BreakoutBuildsBricksThatACarDestroys()
     {
@@ -295,7 +295,7 @@ public class ThreatTests
         Assert.Equal(CarController.STATE_OK, car.GetState());
     }
 
-    // L12: the sun circles through the day and parks below at night; the moon light follows DayTime.
+    // The sun circles through the day and parks below at night; the moon light follows DayTime.
     [Fact]
     public void SunAndMoonFollowDayTime()
     {

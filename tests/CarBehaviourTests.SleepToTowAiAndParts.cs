@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 public partial class CarBehaviourTests
 {
-    // C11: about dateIn after the rush the car stops upside down; the next car to come near wakes it.
+    // About dateIn after the rush the car stops upside down; the next car to come near wakes it.
     [Fact]
     public void ExtraSleepStopsUpsideDownUntilACarComes()
     {
@@ -30,7 +30,7 @@ public partial class CarBehaviourTests
         Assert.True(car.Exhaust.activeSelf);
     }
 
-    // C12: the car stops between dateIn and dateOut after the rush, then goes on at rush speed.
+    // The car stops between dateIn and dateOut after the rush, then goes on at rush speed.
     [Fact]
     public void ExtraStopHaltsThenGoesOn()
     {
@@ -47,7 +47,7 @@ public partial class CarBehaviourTests
         Assert.Equal(car.GetRushVector(), V(car));
     }
 
-    // C13: a car launched inside the alarm car's radius is slowed to a tenth with its danger sign, and gets its speed back on leaving.
+    // A car launched inside the alarm car's radius is slowed to a tenth with its danger sign, and gets its speed back on leaving.
     [Fact]
     public void ExtraStopTrafficSlowsCarsAround()
     {
@@ -65,7 +65,7 @@ public partial class CarBehaviourTests
         Assert.False(other.transform.Find("Danger(Clone)").gameObject.activeSelf);
     }
 
-    // C14: while rushing, the car stretches: the body scales up along z, the rear moves back and the collider follows.
+    // While rushing, the car stretches: the body scales up along z, the rear moves back and the collider follows.
     [Fact]
     public void ExtraStretchLengthensTheCar()
     {
@@ -84,7 +84,7 @@ public partial class CarBehaviourTests
         Assert.Equal(0.75f, car.GetComponent<BoxCollider>().center.z, 2);
     }
 
-    // C15: the tow car hooks a rushing car that comes near and drags it behind, with its beam.
+    // The tow car hooks a rushing car that comes near and drags it behind, with its beam.
     [Fact]
     public void ExtraTowTowsACarBehind()
     {
@@ -105,7 +105,7 @@ public partial class CarBehaviourTests
         Assert.True(tow.transform.Find("Tow").GetComponent<AudioSource>().isPlaying);
     }
 
-    // C16: with no car ahead the car speeds up with its boost on; a car ahead cuts the boost.
+    // With no car ahead the car speeds up with its boost on; a car ahead cuts the boost.
     [Fact]
     public void AiAccelerateSpeedsUpWhileTheWayIsClear()
     {
@@ -120,7 +120,7 @@ public partial class CarBehaviourTests
         Assert.False(boost.activeSelf);
     }
 
-    // C17: a car entering the radius gets a pizza thrown at it: +1 coin when it lands.
+    // A car entering the radius gets a pizza thrown at it: +1 coin when it lands.
     [Fact]
     public void AiFoodThrowsPizzaForACoin()
     {
@@ -131,7 +131,7 @@ public partial class CarBehaviourTests
         Assert.NotNull(GameObject.Find("CollisionCoins(Clone)"));
     }
 
-    // C18: every interval on the ground the car hops up by power and drops back, then drives on at rush speed.
+    // Every interval on the ground the car hops up by power and drops back, then drives on at rush speed.
     [Fact]
     public void AiHiccupHops()
     {
@@ -143,11 +143,11 @@ public partial class CarBehaviourTests
         Assert.Equal(car.GetRushVector(), V(car));
     }
 
-    // C19: a rushing car near the love car bends toward it at the same speed.
+    // A rushing car near the love car bends toward it at the same speed.
     [Fact]
     public void AiLoveBendsALoverTowardTheCar() => BendsALover(p => Part<AiLove>(p, "Love").prefab = Asset("Hearts", typeof(ParticleSystem)));
 
-    // C20: a car ahead (box cast): the car noses up with sparks and brakes.
+    // A car ahead (box cast): the car noses up with sparks and brakes.
     [Fact]
     public void AiSimpleBrakeBrakesBehindACar()
     {
@@ -162,7 +162,7 @@ public partial class CarBehaviourTests
         Assert.True(Speed(car) < speed && speed < car.GetRushVector().magnitude);
     }
 
-    // C21: a car ahead (ray): the car turns by deviate degrees on each frame the car is in its path, at rush speed.
+    // A car ahead (ray): the car turns by deviate degrees on each frame the car is in its path, at rush speed.
     [Fact]
     public void AiSimpleDeviateTurnsAwayFromACar()
     {
@@ -174,7 +174,7 @@ public partial class CarBehaviourTests
         Assert.Equal(car.GetRushVector().magnitude, Speed(car), 1);
     }
 
-    // C21: a car coming head-on is turned away from too.
+    // A car coming head-on is turned away from too.
     [Fact]
     public void AiSimpleDeviateTurnsAwayFromAHeadOnCar()
     {
@@ -184,11 +184,11 @@ public partial class CarBehaviourTests
         Assert.Equal(5, Vector3.Angle(car.GetRushVector(), V(car)), 1);
     }
 
-    // C22: a car ahead (ray): the car jumps with a puff.
+    // A car ahead (ray): the car jumps with a puff.
     [Fact]
     public void AiSimpleJumpHopsOverACar() => HopsOverACar(p => p.AddComponent<AiSimpleJump>().prefab = Asset("JumpPuff", typeof(ParticleSystem)));
 
-    // C23: a rushing car entering the radius is slowed to a tenth, and gets its rush speed back on leaving.
+    // A rushing car entering the radius is slowed to a tenth, and gets its rush speed back on leaving.
     [Fact]
     public void AiSlowTrafficSlowsCarsAround()
     {
@@ -199,7 +199,7 @@ public partial class CarBehaviourTests
         Assert.Equal(other.GetRushVector(), V(other));
     }
 
-    // C24: on the global 6 s clock the car crosses straight, steps aside for half a second, then back.
+    // On the global 6 s clock the car crosses straight, steps aside for half a second, then back.
     [Fact]
     public void AiZigzagCrossStepsAside()
     {
@@ -218,7 +218,7 @@ public partial class CarBehaviourTests
         Assert.True(V(car).y > 0);
     }
 
-    // C25: the body hops (height 0..10) and the shell widens and narrows with the speed.
+    // The body hops (height 0..10) and the shell widens and narrows with the speed.
     [Fact]
     public void DirtyHopAndDirtyWideShakeTheBody()
     {
@@ -236,7 +236,7 @@ public partial class CarBehaviourTests
         Assert.True(widths.Min() < 0 && widths.Max() > 2);
     }
 
-    // C26: touching a car sparks and pushes the cars apart; the sparks stop after contact.
+    // Touching a car sparks and pushes the cars apart; the sparks stop after contact.
     [Fact]
     public void SparksPushCarsApart()
     {
@@ -258,7 +258,7 @@ public partial class CarBehaviourTests
         Assert.False(Play.Game.IsGameOver);
     }
 
-    // C27: a car launched near a rushing car sets off its warning and the tap hint; the warning stops once it rushes.
+    // A car launched near a rushing car sets off its warning and the tap hint; the warning stops once it rushes.
     [Fact]
     public void WarningWarnsOfALaunchingCar()
     {
@@ -279,7 +279,7 @@ public partial class CarBehaviourTests
         Assert.False(fx.isPlaying);
     }
 
-    // C28: the medic plays its death animation at once.
+    // The medic plays its death animation at once.
     [Fact]
     public void MedicPlaysDeath()
     {
@@ -287,7 +287,7 @@ public partial class CarBehaviourTests
         Assert.True(Play.CurrentCar().transform.Find("Medic").GetComponent<Animator>().GetBool("Death_b"));
     }
 
-    // C29: the garage door opens for a car going its way and closes behind it; a garage facing across stays shut.
+    // The garage door opens for a car going its way and closes behind it; a garage facing across stays shut.
     [Fact]
     public void GarageOpensForACarGoingItsWay()
     {
