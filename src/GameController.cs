@@ -546,6 +546,7 @@ public class GameController : MonoBehaviour
         groundPanel.transform.Find("FinalScoreText").gameObject.SetActive(false);
         groundPanel.transform.Find("Logo").gameObject.SetActive(false);
 
+        // No car is current until the first launch, so that launch rushes no sleeping car.
         currentCar = null;
         arrow.transform.parent = null;
         arrow.transform.Find("Dots").gameObject.SetActive(true);
@@ -554,9 +555,6 @@ public class GameController : MonoBehaviour
         CheckRentedLevel();
         CheckRentedCars();
         bucketIndex = 0;
-        // bucketIndex restarts at zero, and no car is current until the first launch, so that
-        // launch rushes no sleeping car.
-        currentCar = null;
     }
 
     public void Restart()
